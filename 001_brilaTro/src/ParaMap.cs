@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+namespace brilaTro
+{
+    class ParaMap
+    {
+        Dictionary<String, int> paraMap;
+        internal ParaMap()
+        {
+            paraMap = new Dictionary<string, int>();
+        }
+
+        internal int getcaseNum(String candidateHead)
+        {
+            try
+            {
+                if (paraMap.ContainsKey(candidateHead))
+                {
+                    int value = this.paraMap[candidateHead];
+                    return value;
+                }
+                else
+                {
+                    return -1;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+                Console.WriteLine(e.StackTrace);
+            }
+            return -1;
+        }
+
+        internal void loadHeadings(String file)
+        {
+            try
+            {
+                StreamReader sr = new StreamReader(file);
+                String line;
+                int lineCount = 1;
+                while ((line = sr.ReadLine()) != null)
+                {
+
+                    line = line.Trim();
+                    char[] charSeparator = new char[] { ' ' };
+                    string[] tokens = line.Split(charSeparator);
+                    if (tokens != null && tokens.Length >= 2)
+                    {
+
+                        int caseNum = int.Parse(tokens[tokens.Length - 1]);
+                        int posEnd = line.IndexOf(tokens[tokens.Length - 1]);
+
+                        String corresHead = line.Substring(0, posEnd);
+                        corresHead = corresHead.Trim();
+                        corresHead = corresHead.ToLower();
+                        if (!this.paraMap.ContainsKey(corresHead))
+                            this.paraMap.Add(corresHead, caseNum);
+                        lineCount++;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                Console.WriteLine(ex.StackTrace);
+            }
+
+        }
+    }
+}
