@@ -10,7 +10,6 @@
  */
 namespace brilaTro
 {
-	using SpExtractor;
 	using System;
 	using System.Text;
 	using System.IO;

@@ -737,7 +737,7 @@ namespace brilaTro
             // bitmaps are loaded from; a missing bitmap makes the Bitmap constructor throw here,
             // outside any try.
             defProjectData = new ProjectData();
-            Bitmap iconBitMap = new Bitmap(defProjectData.insTallFolder + "\\logo3.bmp");
+            Bitmap iconBitMap = new Bitmap(Path.Combine(defProjectData.insTallFolder, "logo3.bmp"));
 
             // MakeTransparent with no colour clears the bitmap's lower-left pixel colour; GetHicon
             // then creates an icon handle kept in Hicon so the new-project dialog can reuse the
@@ -747,7 +747,7 @@ namespace brilaTro
 
             Icon = Icon.FromHandle(Hicon);
 
-            Bitmap newBitMap = new Bitmap(defProjectData.insTallFolder + "\\New24.bmp");
+            Bitmap newBitMap = new Bitmap(Path.Combine(defProjectData.insTallFolder, "New24.bmp"));
             newBitMap.MakeTransparent();
             ToolStripButton newBtn = new ToolStripButton("", newBitMap, new EventHandler(OnNew));
             newBtn.ToolTipText = "New Project";
@@ -3040,7 +3040,7 @@ namespace brilaTro
             Form tempForm3 = new Form();
             tempForm3.Size = new Size(700, 346);
             
-            Bitmap iconBitMap2 = new Bitmap(defProjectData.insTallFolder + "\\logo3.bmp");
+            Bitmap iconBitMap2 = new Bitmap(Path.Combine(defProjectData.insTallFolder, "logo3.bmp"));
 
             iconBitMap2.MakeTransparent();
             System.IntPtr Hicon2 = iconBitMap2.GetHicon();

@@ -2810,7 +2810,7 @@ namespace brilaTro
             // Loads logo3.bmp from the install folder for the dialog icon. MakeTransparent with no
             // colour makes the bitmap's lower-left pixel colour transparent. A missing file makes
             // the Bitmap constructor throw before the dialog opens.
-            Bitmap bitMap1 = new Bitmap(projectData.insTallFolder + "\\logo3.bmp");
+            Bitmap bitMap1 = new Bitmap(Path.Combine(projectData.insTallFolder, "logo3.bmp"));
             bitMap1.MakeTransparent();
             // GetHicon creates an unmanaged icon handle, which Icon.FromHandle wraps for the
             // dialog's Icon property.
@@ -2844,7 +2844,7 @@ namespace brilaTro
             EmailFilterDlg emailDlg = new EmailFilterDlg(ref projectData);
             emailDlg.tmpProjectData = tmpProjectData;
             emailDlg.initDlg();
-            Bitmap bitMap1 = new Bitmap(projectData.insTallFolder + "\\logo3.bmp");
+            Bitmap bitMap1 = new Bitmap(Path.Combine(projectData.insTallFolder, "logo3.bmp"));
             bitMap1.MakeTransparent();
             IntPtr Hicon = bitMap1.GetHicon();
             Icon icon = Icon.FromHandle(Hicon);

@@ -15,7 +15,6 @@ using System.Net;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
-using SpExtractor;
 
 namespace brilaTro
 {

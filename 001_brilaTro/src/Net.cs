@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using System.IO;
-using ThuatToan.CTDLGT.DataStruct.Bag;
-using ThuatToan.CTDLGT.DataStruct.Dictionary;
 
 namespace brilaTro
 {

@@ -17,7 +17,7 @@ namespace brilaTro
             InitializeComponent();
             this.projectData = projectData;
 
-            Bitmap bmp2 = new Bitmap(this.projectData.insTallFolder + "\\logo3.bmp");
+            Bitmap bmp2 = new Bitmap(System.IO.Path.Combine(this.projectData.insTallFolder, "logo3.bmp"));
             bmp2.MakeTransparent();
             IntPtr ptr = bmp2.GetHicon();
             System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(ptr);

@@ -318,14 +318,14 @@ public    string startUrl = "http://www.google.com/";
 
         // Builds the folder of the running assembly from its full path. For example,
         // "C:\Apps\Tool\app.exe" splits into four parts, and the loop joins the first three as
-        // "C:\Apps\Tool".
+        // "C:\Apps\Tool"; on Linux "/opt/Tool/app.exe" gives "/opt/Tool".
         string lsInsFolder = System.Reflection.Assembly.GetAssembly(this.GetType()).Location;
-        string[] lsSubs = lsInsFolder.Split(new Char[]{'\\'});
+        string[] lsSubs = lsInsFolder.Split(new Char[]{Path.DirectorySeparatorChar});
         for(int ii=0; ii < lsSubs.Length - 1; ii++){
-			// Every part but the last directory gets a trailing backslash, so the result has none.
+			// Every part but the last directory gets a trailing separator, so the result has none.
 			// Appending to the initial null works because C# concatenates null as empty.
 			if(ii != (lsSubs.Length - 2))
-            	insTallFolder = insTallFolder + lsSubs[ii] + "\\";
+            	insTallFolder = insTallFolder + lsSubs[ii] + Path.DirectorySeparatorChar;
             else
             	insTallFolder += lsSubs[ii];
         }

@@ -906,7 +906,7 @@ namespace brilaTro
             contactRule.setProject(projectData);
             Spider.numPagesTotal = 0;//test for multi URL case since counts global URLs
             primeUrlsAttempted.Clear();
-            if (projectData._sourceType == ProjectData.sourceType.SearchEngines)
+            if (projectData._sourceType == ProjectData.sourceType.searchEngine)
             {
                 List<string> lin = new List<string>();//consolidated across all selected search engines
                 form.setStatusLabel("getting the URLs from Search");

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
-using ThuatToan.CTDLGT.DataStruct.Bag;
-using ThuatToan.CTDLGT.DataStruct.Dictionary;
 
 namespace brilaTro
 {

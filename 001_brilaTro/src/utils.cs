@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using ThuatToan.CTDLGT.DataStruct.Bag;
-using ThuatToan.CTDLGT.DataStruct.Dictionary;
 
 namespace brilaTro
 {

@@ -104,7 +104,7 @@ namespace brilaTro
                 for (int i = 0; i < toks.Count; i++)
                 {
                     logF.WriteLine(i + "..Type=" + toks[i].tokenType + " Tag=" + toks[i].tokenName + "  tokenText=" + toks[i].tokenText);
-                    if (toks[i].tokenType == TokenType.TEXT) logF.WriteLine("Text=" + toks[i].tokenText);
+                    if (toks[i].tokenType == TokenType.TextToken) logF.WriteLine("Text=" + toks[i].tokenText);
                 }//end of for all tokens
 
                 logF.Flush();
@@ -194,7 +194,7 @@ namespace brilaTro
                         if (firstOne) firstOne = false;
                     }//end of if a new cell
 
-                    if (toks[i].tokenType == TokenType.TEXT)
+                    if (toks[i].tokenType == TokenType.TextToken)
                     {
                         // Text is appended as is, so whitespace tokens between cells also end up
                         // in the row.
@@ -223,7 +223,7 @@ namespace brilaTro
                 while (i < toks.Count)
                 { //find the text token containing the text
                     tok = toks[i];
-                    if (tok.tokenType == TokenType.TEXT)
+                    if (tok.tokenType == TokenType.TextToken)
                     {
                         String clean = tok.tokenText;
                         // The Regex is rebuilt for every text token. Whitespace is collapsed
@@ -255,7 +255,7 @@ namespace brilaTro
                 while (i < toks.Count)
                 { //find the text token starting with the text
                     tok = toks[i];
-                    if (tok.tokenType == TokenType.TEXT)
+                    if (tok.tokenType == TokenType.TextToken)
                     {
                         String clean = tok.tokenText;
                         Regex reg = new Regex(@"\s+");
@@ -326,7 +326,7 @@ namespace brilaTro
 
                     // This is a separate if rather than an else, so a text token is appended
                     // whatever tag check matched above.
-                    if (toks[i].tokenType == TokenType.TEXT)
+                    if (toks[i].tokenType == TokenType.TextToken)
                     {
                         String text = toks[i].tokenText;
                         text = text.Replace("&quot;", "\"");
@@ -419,7 +419,7 @@ namespace brilaTro
                         if (cls.Equals("itemcolor") || cls.Equals("listprice") || cls.Equals("ourprice") || cls.Equals("savings")) count++;
                     }//end of if span
 
-                    if (toks[i].tokenType == TokenType.TEXT)
+                    if (toks[i].tokenType == TokenType.TextToken)
                     {
                         text = toks[i].tokenText;
                         text = text.Replace("&quot;", "\"");
