@@ -2470,7 +2470,7 @@ namespace brilaTro
 							// must-word list of one entry accepts at once. Otherwise one Phone
 							// segment is appended per must word (from index 1) present, so two
 							// such words give two entries.
-							for (int k = 0; k < projectData.acceptablePhonePrefixes.Count; k++)
+							for (int k = 1; k < projectData.acceptablePhonePrefixes.Count; k++)
 							{
 								if (line.IndexOf(projectData.acceptablePhonePrefixes[k]) != -1)
 								{
@@ -2495,7 +2495,7 @@ namespace brilaTro
 							// same rules using the fax lists.
 							if (!matchOnly)
 							{
-								for (int k = 0; k < projectData.acceptableFaxPrefixes.Count; k++)
+								for (int k = 1; k < projectData.acceptableFaxPrefixes.Count; k++)
 								{
 									if (line.IndexOf(projectData.acceptableFaxPrefixes[k]) != -1)
 									{

@@ -954,7 +954,7 @@ namespace brilaTro
                 // C:\p\site.wrj, ind is 4 and Substring(5, 13-4-4-1 = 4) gives site, so the file
                 // is site_Sesssion_ plus the date. A name too short for this makes Substring throw
                 // ArgumentOutOfRangeException before any file is touched.
-                int ind=defProjectData.projectName.LastIndexOf('\\');
+                int ind=defProjectData.projectName.LastIndexOfAny(new char[] { '\\', '/' });
                 if (!defProjectData.dataFolder.Equals(""))
                 {
                     fileName = defProjectData.dataFolder + "\\" + defProjectData.projectName.Substring(ind + 1, defProjectData.projectName.Length - ind - 4 - 1) + "_Sesssion_";
@@ -1055,7 +1055,7 @@ namespace brilaTro
                 DateTime today = DateTime.Today;
                 string date = today.ToShortDateString();
                 string fileName = "";
-                int ind = defProjectData.projectName.LastIndexOf('\\');
+                int ind = defProjectData.projectName.LastIndexOfAny(new char[] { '\\', '/' });
                 if (!defProjectData.dataFolder.Equals(""))
                 {
                     fileName = defProjectData.dataFolder + "\\" + defProjectData.projectName.Substring(ind + 1, defProjectData.projectName.Length - ind - 4 - 1) + "_Results_";
@@ -1165,7 +1165,7 @@ namespace brilaTro
                 DateTime today = DateTime.Today;
                 string date = today.ToShortDateString();
                 string fileName = "";
-                int ind = defProjectData.projectName.LastIndexOf('\\');
+                int ind = defProjectData.projectName.LastIndexOfAny(new char[] { '\\', '/' });
                 if (!defProjectData.dataFolder.Equals(""))
                 {
                     fileName = defProjectData.dataFolder + "\\" + defProjectData.projectName.Substring(ind + 1, defProjectData.projectName.Length - ind - 4 - 1) + "_TableData_";
@@ -2164,8 +2164,8 @@ namespace brilaTro
             {
                 string fileName = "";
                 string fullFileName = defProjectData.projectName;
-                int ind = fullFileName.LastIndexOf('\\');
-                // For C:\p\site.wrj the name after the last backslash is site.wrj, and dropping
+                int ind = fullFileName.LastIndexOfAny(new char[] { '\\', '/' });
+                // For C:\p\site.wrj the name after the last separator is site.wrj, and dropping
                 // four characters leaves site.
                 fileName = fullFileName.Substring(ind + 1, fullFileName.Length - ind - 1);
 
@@ -2489,8 +2489,8 @@ namespace brilaTro
                 using (StreamWriter outputFile = File.AppendText(curProject)) {
                     // Each close appends a new block: the depth and prime URL lines, then the four
                     // lists, each after its own ############### heading line.
-                    outputFile.WriteLine("ls_finishedDepth = " + ls_finishedDepth);
-                    outputFile.WriteLine("ls_primeUrl = " + ls_primeUrl);
+                    outputFile.WriteLine("ls_finishedDepth:=" + ls_finishedDepth);
+                    outputFile.WriteLine("ls_primeUrl:=" + ls_primeUrl);
                     outputFile.WriteLine("############### curProjLinks");
                     for (int i = 0; i < curProjLinks.Count; i++)
                     {
@@ -3071,6 +3071,13 @@ namespace brilaTro
             {
                 string proj;
                 proj = args[i];
+                // The project before is loaded into the same defProjectData, so it must have
+                // finished (onReady, Busy cleared) before the next is loaded.
+                while (spiderOn || _Spider.Busy)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
                 defProjectData.projectName = proj;
                 defProjectData.loadProject();
                 

@@ -26,9 +26,8 @@ namespace brilaTro
     {
 
         /// <summary>
-        /// Page limit for the URL-list source. The OK handler overwrites the default of 100 from
-        /// UpDownradExactPages1 only when the URL-list sub-tab is selected. The value stays in this
-        /// field and is not written into projectData.
+        /// Page limit field kept on the dialog; the OK handler writes the URL-list limits into
+        /// projectData.
         /// </summary>
         public int ExactPages = 100;
         public bool noOffsite = true;
@@ -122,8 +121,8 @@ namespace brilaTro
 
 
         /// <summary>
-        /// Depth taken from UpDownRetievalDepth1 by the OK handler for the URL-list source. It is
-        /// kept on the dialog instead of being written to projectData.
+        /// Depth field kept on the dialog; the OK handler writes the URL-list depth into
+        /// projectData.
         /// </summary>
         public int RetievalDepth;
 
@@ -1552,8 +1551,8 @@ namespace brilaTro
             labOut.Size = new System.Drawing.Size(200, 20);
             OutputPage.Controls.Add(labOut);
 
-            // Shows the chosen folder. The path itself is written to projectData.dataFolder by
-            // btnFolder_Click; the OK handler does not read this box.
+            // Shows the chosen folder, which btnFolder_Click also writes to projectData.dataFolder;
+            // the OK handler keeps what this box shows.
             txtDataFolder = new System.Windows.Forms.TextBox();
             txtDataFolder.Location = new Point(5, 35);
             txtDataFolder.Size = new Size(290, 20);
@@ -1962,7 +1961,7 @@ namespace brilaTro
             txtContextRightCo.Text = pd.ContextRightCo;
 
             //2. TextFilter
-            if (!this.txtPageText.Text.Equals(""))
+            if (pd.pageMustWords.Count > 1)
             {
                 // Restores the OR/AND choice and rebuilds the page text from pageMustWords, one
                 // trimmed entry per line.
@@ -2075,6 +2074,7 @@ namespace brilaTro
             else radProxy.Checked = true;
 
             //3. Output Page
+            txtDataFolder.Text = pd.dataFolder;
 
             //2. Function selected
 
@@ -2243,6 +2243,7 @@ namespace brilaTro
             // to a fresh object instead of growing on each OK. The qualifiers saved above are then
             // copied back, skipping index 0 as usual.
             projectData.InitProjectData(); //refresh... clean then copy back
+            projectData.dataFolder = txtDataFolder.Text;
             copyList(tmpData.exceptMailServices, projectData.exceptMailServices);
             copyList(tmpData.preferredWordsList, projectData.preferredWordsList);
             copyList(tmpData.noInDomainWords, projectData.noInDomainWords);
@@ -2349,8 +2350,7 @@ namespace brilaTro
                 // Marks the result as OK for a caller waiting on ShowDialog.
                 this.DialogResult = DialogResult.OK;
             }
-            // URL-list source: the flags go to projectData, while the two limits go to this
-            // dialog's public fields.
+            // URL-list source: stores the flags and both limits, as the site source does.
             if (SourceType == 2) //
             {
                 if (this.radRetievalDepth1.Checked)
@@ -2367,8 +2367,8 @@ namespace brilaTro
                 }
                 projectData._sourceType = ProjectData.sourceType.URLList;
 
-                this.RetievalDepth = (int)UpDownRetievalDepth1.Value;
-                this.ExactPages = (int)UpDownradExactPages1.Value;
+                projectData.retreivalDepth = (int)UpDownRetievalDepth1.Value;
+                projectData.exactNumPages = (int)UpDownradExactPages1.Value;
                 // The URLs are re-read from the file named in the text box and appended to
                 // projectData.urlList. A bad path shows a message and adds nothing, but OK carries
                 // on.

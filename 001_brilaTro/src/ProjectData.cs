@@ -489,8 +489,7 @@ public    string startUrl = "http://www.google.com/";
     {
 		//write to file
     	StreamWriter a = new StreamWriter(projectName);
-		// This line alone uses " := " with spaces, so the loaded name keeps the space that follows
-		// ":=".
+		// This line alone uses " := " with spaces; loadProject trims the space that follows ":=".
 		a.WriteLine("projectName := " + projectName);
 		
 		// The enum is written by name, for example "sourceType := URL", which getSourceType reads
@@ -733,9 +732,9 @@ public    string startUrl = "http://www.google.com/";
 			StreamReader a = new StreamReader(projectName);
 			while((line = a.ReadLine()) != null)
     		{
-    			// Cases 0 to 93 cover the settings lines; line index 94 reaches the default case.
-    			// Separator lines are only recognised in the else branch below.
-    			if(i == 0 && j <= 94)
+    			// Cases 0 to 93 cover the settings lines; the separator at line index 94 and the
+    			// state sections after it are read in the else branch below.
+    			if(i == 0 && j <= 93)
     			{
 					string[] ls 	= line.Split(seps, StringSplitOptions.None);
 					// List lines have no key, so ls2 holds all items and the loops start at 1 to
@@ -745,7 +744,7 @@ public    string startUrl = "http://www.google.com/";
 					switch (j){
 						// A line with no ":=" leaves ls with one element, and ls[1] throws into
 						// the catch block.
-						case 0: projectName = ls[1]; break;
+						case 0: projectName = ls[1].Trim(); break;
 						case 1: _sourceType = getSourceType(ls[1].Trim()); break;
 						// Items are added to the list as it stands, so any entries it held before
 						// loading remain.
@@ -894,9 +893,9 @@ public    string startUrl = "http://www.google.com/";
 							string[] ls2 	= line.Split(seps2);
 							ls_finishedDepth = System.Convert.ToInt32(ls[1]);
 						}else if(j==1){
-							// The second line of section 1 is taken whole as the prime URL; later
+							// The second line of section 1 holds the prime URL after ":="; later
 							// lines of that section are ignored.
-							ls_primeUrl		= line;
+							ls_primeUrl		= line.Split(seps, StringSplitOptions.None)[1];
 						}
 					}
 					// load the other four lists

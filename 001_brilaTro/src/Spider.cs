@@ -145,8 +145,8 @@ namespace brilaTro
         internal event EventHandler Changed;
         #endregion
         /// <summary>
-        /// When false, every form update wrapped in a gui check is skipped; in URL and URL-list
-        /// modes it also decides whether switchOnSource clears Busy.
+        /// When false, every form update wrapped in a gui check is skipped; the end of a run is
+        /// still reported to the form's onReady.
         /// </summary>
         internal bool gui = true;//no form support when running headless
         /// <summary>
@@ -934,9 +934,8 @@ namespace brilaTro
                         crawlSite(lin[i]);
                     }
                 }
-                // The form hears that the run is over only when gui is set; in this mode Busy is
-                // cleared whether or not gui is set.
-                if(gui)
+                // The form hears that the run is over, and Busy is cleared, whether or not gui is
+                // set.
                 form.Invoke(new callFormSave(form.onReady), new object[] { });
                 Busy = false;
             }
@@ -944,11 +943,8 @@ namespace brilaTro
             {
                 form.setStatusLabel("connecting to " + projectData.startUrl);
                 crawlSite(projectData.startUrl);
-                if (gui)
-                    form.Invoke(new callFormSave(form.onReady), new object[] { });
-                // In URL and URL-list modes Busy is cleared only when gui is set.
-                if (gui)
-                    Busy = false;
+                form.Invoke(new callFormSave(form.onReady), new object[] { });
+                Busy = false;
             }
             else if (projectData._sourceType == ProjectData.sourceType.URLList)
             {
@@ -966,10 +962,8 @@ namespace brilaTro
                         crawlSite(lin[i]);
                     }
                 }
-                if (gui)
-                    form.Invoke(new callFormSave(form.onReady), new object[] { });
-                if (gui)
-                    Busy = false;
+                form.Invoke(new callFormSave(form.onReady), new object[] { });
+                Busy = false;
             }
         }
         //used for obtaining the dir and filename from the primeUrl to see if there are any clues regarding the type of page being crawled
@@ -2330,6 +2324,7 @@ namespace brilaTro
             // the last finished one. Unlike crawlSite it always uses native mode and applies no
             // page quota, context, text or e-mail filters; robots are always checked and the
             // worker's raw output is shown.
+            contactRule.setProject(projectData);
             Busy = true;
             /////////-important
             curQ.Clear();
@@ -2355,11 +2350,12 @@ namespace brilaTro
             }
             for (int i = 0; i < projectData.ls_robotExcludes.Count; i++)
             {
-                // Each saved entry is split on ':' and only its first two pieces become key and
-                // value; Dictionary.Add throws ArgumentException if the key is already present.
+                // Each saved entry is "authority:paths": the authority, which ends with '/', is the
+                // key and the paths after the next ':' the value; Dictionary.Add throws
+                // ArgumentException if the key is already present.
                 string nv = projectData.ls_robotExcludes[i];
-                string[] segs = nv.Split(sep);
-                robotExcludes.Add(segs[0], segs[1]);
+                string key = myHTTPWR.getAuthority(nv);
+                robotExcludes.Add(key, nv.Substring(key.Length + 1));
             }
             noNewThread = false;
             noNextQ = false;
@@ -2478,6 +2474,7 @@ namespace brilaTro
                             tsw[i].portProxy = Convert.ToInt32(projectData.PortProxy);
                             tsw[i].contactRule = contactRule;//for global address stuff
                             tsw[i].mode = myHTTPWR.opMode.native;
+                            tsw[i].pageMustWords.Add("st");//placeholder only: no page-text filter
                             tsw[i].logger = fo;//test
                             tstart[i] = new ThreadStart(tsw[i].processWebPage);
                             tst[i] = new Thread(tstart[i]);
