@@ -21,7 +21,7 @@ namespace brilaTro
         internal String candEmail = "";
         Regex rgx = new Regex("([,?])", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         Regex rgx1 = new Regex("( +)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
-        Regex rx = new Regex("([\\w,\\.,_,-,\']+)@([\\w,\\.,_,-,\']+)");
+        Regex rx = new Regex("([\\w,\\.,_,\\-,\']+)@([\\w,\\.,_,\\-,\']+)");
         Regex rgx2 = new Regex("(([\\w\\.]+)@(\\w+)([(.com)(.co.in)(.co.uk)(.org)(.edu)(.net)]+))", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         Regex rgx3 = new Regex("((\\w+) at (\\w+) dot com)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         Regex rgx4 = new Regex("((\\w+) \\(at\\) (\\w+)\\.com)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
