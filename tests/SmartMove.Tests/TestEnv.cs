@@ -104,8 +104,8 @@ namespace SmartMove.Tests
                 .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray())).ToList();
         }
 
-        // Runs action while a timer on this thread answers every other form that opens, as a
-        // user at the screen would; returns the texts of the forms it saw.
+        // Runs action while a timer on this thread answers the topmost other form that is open, as
+        // a user at the screen would; returns the type, caption and texts of the forms it saw.
         internal static List<string> Answering(Action action, Action<Form> answer)
         {
             List<string> seen = new List<string>();
@@ -113,16 +113,17 @@ namespace SmartMove.Tests
             timer.Interval = 200;
             timer.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => !(o is FormMain) && o.Visible);
+                if (f != null)
                 {
-                    if (f is FormMain || !f.Visible)
-                        continue;
                     StringBuilder sb = new StringBuilder(f.GetType().Name + ":" + f.Text);
                     foreach (FieldInfo fi in f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
                         if (fi.FieldType == typeof(string))
                             sb.Append("|" + fi.GetValue(f));
                     seen.Add(sb.ToString());
-                    answer(f);
+                    // answered after the tick returns, so that a dialog the answer opens gets
+                    // its own tick
+                    f.BeginInvoke((MethodInvoker)delegate { answer(f); });
                 }
             };
             timer.Start();
