@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using brilaTro;
 using Xunit;
 
@@ -11,6 +14,13 @@ namespace SmartMove.Tests
         {
             { "/", "<html><head><title>Acme Plumbing</title></head><body><h1>Acme Plumbing</h1><p>Welcome to Acme.</p><p><a href=\"contact.html\">Contact us</a></p></body></html>" },
             { "/contact.html", "<html><head><title>Contact</title></head><body><h2>Contact</h2><p>E-mail: service@acme-plumbing.com</p><p>Tel: 217-555-0142<br>Fax: 217-555-0143</p><p>12 Main St<br>Springfield, IL 62704<br>USA</p></body></html>" },
+        };
+
+        internal static readonly Dictionary<string, string> Chain = new Dictionary<string, string>
+        {
+            { "/", "<p><a href=\"contact1.html\">Contact one</a></p>" },
+            { "/contact1.html", "<p>E-mail: one@chain-shop.com</p><p><a href=\"contact2.html\">Contact two</a></p>" },
+            { "/contact2.html", "<p>E-mail: two@chain-shop.com</p>" },
         };
 
         [Fact]
@@ -29,6 +39,101 @@ namespace SmartMove.Tests
                 Assert.Equal("Got 1 EmailIds. Ready!", form.statusLabel.Text);
                 Assert.Single(Directory.GetFiles(pd.dataFolder, "site*_Se.csv"));
                 Assert.Contains("service@acme-plumbing.com", File.ReadAllText(Directory.GetFiles(pd.dataFolder, "site*_Ex.csv")[0]));
+                TestEnv.Close(form);
+            }
+        }
+
+        [Fact]
+        public void UrlListCrawlVisitsEveryListedUrl()
+        {
+            using (PageServer a = new PageServer(new Dictionary<string, string> { { "/", "<p>Sales: sales@alpha-tools.com</p>" } }))
+            using (PageServer b = new PageServer(new Dictionary<string, string> { { "/", "<p>Office: office@beta-bakery.com</p>" } }))
+            {
+                string list = Path.Combine(TestEnv.NewFolder(), "urls.txt");
+                File.WriteAllLines(list, new[] { a.Url, b.Url });
+                FormMain form = TestEnv.NewForm();
+                TestEnv.Answering(() => TestEnv.Call(form, "newProjectToolStripMenuItem_Click", form, EventArgs.Empty), f =>
+                {
+                    TestEnv.Get<TabControl>(f, "sourceTabControl").SelectedIndex = 2;
+                    TestEnv.Get<TextBox>(f, "txtStartURLList").Text = list;
+                    TestEnv.Get<RadioButton>(f, "radRetievalDepth1").Checked = true;
+                    TestEnv.Get<NumericUpDown>(f, "UpDownRetievalDepth1").Value = 1;
+                    TestEnv.Call(f, "dlgBtnOK_Click", f, EventArgs.Empty);
+                });
+                TestEnv.Crawl(form, p => Assert.Equal(1, p.retreivalDepth));
+                List<string> ex = TestEnv.Rows(form.extractionData);
+                Assert.Contains("E-Mail|sales@alpha-tools.com", ex);
+                Assert.Contains("E-Mail|office@beta-bakery.com", ex);
+                TestEnv.Close(form);
+            }
+        }
+
+        [Fact]
+        public void ParserModeFillsTableDataGridAndExportsIt()
+        {
+            string page = "<html><body>" + string.Concat(Enumerable.Repeat("<br>", 500)) + "<table><tr><th>Name</th><th>Phone</th></tr><tr><td>Acme</td><td>217-555-0142</td></tr></table></body></html>";
+            using (PageServer server = new PageServer(new Dictionary<string, string> { { "/", page } }))
+            {
+                FormMain form = TestEnv.NewForm();
+                ProjectData pd = TestEnv.Crawl(form, p => { p.startUrl = server.Url; p.opModeNative = false; p.opModeStructured = true; p.selectedFunction = 3; });
+                Assert.Equal(new List<string> { "Name|Phone", "Acme|217-555-0142" }, TestEnv.Rows(form.CSVTableData));
+                Assert.Single(Directory.GetFiles(pd.dataFolder, "site*_CS.csv"));
+                string xml = Path.Combine(pd.dataFolder, "table.xml");
+                TestEnv.Answering(() => TestEnv.Call(form, "tms2_csv_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, xml));
+                Assert.Contains("<Name> Acme </Name>", File.ReadAllText(xml));
+                TestEnv.Close(form);
+            }
+        }
+
+        [Fact]
+        public void GridMenusSaveExportAndClearCrawledRows()
+        {
+            using (PageServer server = new PageServer(Site))
+            {
+                FormMain form = TestEnv.NewForm();
+                string dir = TestEnv.Crawl(form, p => p.startUrl = server.Url).dataFolder;
+                form.sessionData.SelectAll();
+                form.extractionData.SelectAll();
+                TestEnv.Answering(() => TestEnv.Call(form, "tms1_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, Path.Combine(dir, "session")));
+                Assert.Contains(server.Url + "contact.html,", File.ReadAllText(Path.Combine(dir, "session.txt")));
+                TestEnv.Answering(() => TestEnv.Call(form, "tms2_ed_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, Path.Combine(dir, "results.xml")));
+                Assert.Contains("<E-Mail> service@acme-plumbing.com</E-Mail>", File.ReadAllText(Path.Combine(dir, "results.xml")));
+                TestEnv.Call(form, "tms3_ed_Click", form, EventArgs.Empty);
+                Assert.Empty(TestEnv.Rows(form.extractionData));
+                TestEnv.Close(form);
+            }
+        }
+
+        [Fact]
+        public void ResultRowsPast1000GoToDatedFileNamedAfterProject()
+        {
+            FormMain form = TestEnv.NewForm();
+            ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+            pd.dataFolder = TestEnv.NewFolder();
+            pd.projectName = Path.Combine(pd.dataFolder, "shop.wrj");
+            for (int i = 0; i < 1001; i++)
+                form.setResult("E-Mail^^~user" + i + "@shop.com^^~");
+            Assert.True(TestEnv.Rows(form.extractionData).Count < 1000);
+            Assert.Contains("E-Mail,user0@shop.com", File.ReadAllText(Directory.GetFiles(pd.dataFolder, "shop_Results_*.txt").Single()));
+            TestEnv.Close(form);
+        }
+
+        [Fact]
+        public void StopEndsCrawlWhileFirstPageLoads()
+        {
+            using (PageServer server = new PageServer(Chain))
+            {
+                server.Delay = 1500;
+                FormMain form = TestEnv.NewForm();
+                ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+                pd.startUrl = server.Url;
+                pd.maxCrawlTime = 60;
+                pd.dataFolder = "";
+                TestEnv.Call(form, "onStart");
+                TestEnv.Pump(() => server.Hits.Contains("/"));
+                TestEnv.Call(form, "buttonStop_Click", form, EventArgs.Empty);
+                TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
+                Assert.DoesNotContain("/contact1.html", server.Hits);
                 TestEnv.Close(form);
             }
         }

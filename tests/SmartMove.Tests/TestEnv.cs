@@ -65,11 +65,17 @@ namespace SmartMove.Tests
             last = null;
             if (form._Spider.contactRule.fo.BaseStream == null)
                 return;
-            form.Close();
-            form._Spider.contactRule.fo.Close();
-            Get<StreamWriter>(form._Spider, "rfo").Close();
-            if (!form.IsDisposed)
+            try
+            {
+                form.Close();
+            }
+            finally
+            {
+                Get<StreamWriter>(form, "errLog").Close();
+                form._Spider.contactRule.fo.Close();
+                Get<StreamWriter>(form._Spider, "rfo").Close();
                 form.Dispose();
+            }
         }
 
         internal static void Pump(Func<bool> until, int seconds = 90)
@@ -138,6 +144,13 @@ namespace SmartMove.Tests
             return seen;
         }
 
+        // Answers an open or save file dialog with path, as if typed and accepted.
+        internal static void AnswerFile(Form f, string path)
+        {
+            Get<FileDialog>(f, "owner").FileName = path;
+            f.DialogResult = DialogResult.OK;
+        }
+
         internal static T Get<T>(object o, string field)
         {
             return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
@@ -155,6 +168,7 @@ namespace SmartMove.Tests
         readonly HttpListener listener = new HttpListener();
         internal readonly string Url;
         internal readonly List<string> Hits = new List<string>();
+        internal int Delay;
 
         internal PageServer(Dictionary<string, string> pages)
         {
@@ -172,6 +186,7 @@ namespace SmartMove.Tests
                     try { c = listener.GetContext(); } catch (Exception) { return; }
                     string path = c.Request.Url.AbsolutePath, page;
                     lock (Hits) Hits.Add(path);
+                    Thread.Sleep(Delay);
                     bool found = pages.TryGetValue(path, out page);
                     byte[] body = Encoding.UTF8.GetBytes(found ? page : "not found");
                     c.Response.StatusCode = found ? 200 : 404;
