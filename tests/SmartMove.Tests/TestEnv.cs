@@ -63,11 +63,10 @@ namespace SmartMove.Tests
         internal static void Close(FormMain form)
         {
             last = null;
-            if (form._Spider.contactRule.fo.BaseStream == null)
-                return;
             try
             {
-                form.Close();
+                if (!form.IsDisposed)
+                    form.Close();
             }
             finally
             {
@@ -144,16 +143,20 @@ namespace SmartMove.Tests
             return seen;
         }
 
-        // Answers an open or save file dialog with path, as if typed and accepted.
+        // Answers an open or save file dialog with path, typed and accepted as a user does.
         internal static void AnswerFile(Form f, string path)
         {
-            Get<FileDialog>(f, "owner").FileName = path;
-            f.DialogResult = DialogResult.OK;
+            FileDialog dialog = Get<FileDialog>(f, "owner");
+            Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            Get<Button>(dialog, "openSaveButton").PerformClick();
         }
 
         internal static T Get<T>(object o, string field)
         {
-            return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+            FieldInfo fi = null;
+            for (Type t = o.GetType(); fi == null; t = t.BaseType)
+                fi = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)fi.GetValue(o);
         }
 
         internal static object Call(object o, string method, params object[] args)
@@ -169,6 +172,7 @@ namespace SmartMove.Tests
         internal readonly string Url;
         internal readonly List<string> Hits = new List<string>();
         internal int Delay;
+        internal string Slow = "";
 
         internal PageServer(Dictionary<string, string> pages)
         {
@@ -186,7 +190,7 @@ namespace SmartMove.Tests
                     try { c = listener.GetContext(); } catch (Exception) { return; }
                     string path = c.Request.Url.AbsolutePath, page;
                     lock (Hits) Hits.Add(path);
-                    Thread.Sleep(Delay);
+                    Thread.Sleep(path == Slow ? 1500 : Delay);
                     bool found = pages.TryGetValue(path, out page);
                     byte[] body = Encoding.UTF8.GetBytes(found ? page : "not found");
                     c.Response.StatusCode = found ? 200 : 404;

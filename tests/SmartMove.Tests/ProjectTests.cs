@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using brilaTro;
+using Xunit;
+
+namespace SmartMove.Tests
+{
+    public class ProjectTests
+    {
+        static void Menu(FormMain form, string handler, string file)
+        {
+            TestEnv.Answering(() => TestEnv.Call(form, handler, form, EventArgs.Empty), f => TestEnv.AnswerFile(f, file));
+        }
+
+        [Fact]
+        public void SaveOpenRecentAndDeleteProject()
+        {
+            string path = Path.Combine(TestEnv.NewFolder(), "shop");
+            FormMain form = TestEnv.NewForm();
+            ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+            pd.startUrl = "http://127.0.0.1:9/shop.html";
+            pd.retreivalDepth = 4;
+            pd.pageMustWords.Add("plumber");
+            pd._chkMeta = true;
+            Menu(form, "saveToolStripMenuItem_Click", path);
+            TestEnv.Close(form);
+
+            form = TestEnv.NewForm();
+            ToolStripMenuItem recent = TestEnv.Get<ToolStripMenuItem>(form, "recentProjectsToolStripMenuItem");
+            recent.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == path + ".wrj").PerformClick();
+            pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+            Assert.Equal(path + ".wrj", pd.projectName);
+            Assert.Equal("http://127.0.0.1:9/shop.html", pd.startUrl);
+            Assert.Equal(4, pd.retreivalDepth);
+            Assert.Equal(new[] { "st", "plumber" }, pd.pageMustWords.ToArray());
+            Assert.True(pd._chkMeta);
+
+            Menu(form, "openToolStripMenuItem_Click", path + ".wrj");
+            TestEnv.Call(form, "deleteToolStripMenuItem_Click", form, EventArgs.Empty);
+            Assert.False(File.Exists(path + ".wrj"));
+            TestEnv.Close(form);
+        }
+
+        [Fact]
+        public void CrawlStoppedWithStopQClosedReopenedAndResumed()
+        {
+            Dictionary<string, string> site = new Dictionary<string, string>(CrawlTests.Chain);
+            site["/contact2.html"] += "<p><a href=\"contact3.html\">Contact three</a></p>";
+            site["/robots.txt"] = "User-agent: *\nDisallow: /private\n";
+            using (PageServer server = new PageServer(site))
+            {
+                string path = Path.Combine(TestEnv.NewFolder(), "chain.wrj");
+                FormMain form = TestEnv.NewForm();
+                ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+                pd.startUrl = server.Url;
+                pd.maxCrawlTime = 60;
+                pd.dataFolder = "";
+                Menu(form, "saveToolStripMenuItem_Click", path);
+                server.Slow = "/contact1.html";
+                TestEnv.Call(form, "onStart");
+                TestEnv.Pump(() => server.Hits.Contains("/contact1.html"));
+                TestEnv.Call(form, "onlyOldLinksToolStripMenuItem_Click", form, EventArgs.Empty);
+                TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
+                Assert.DoesNotContain("/contact2.html", server.Hits);
+                TestEnv.Close(form);
+                Assert.Contains("ls_primeUrl:=" + server.Url, File.ReadAllText(path));
+
+                form = TestEnv.NewForm();
+                Menu(form, "openToolStripMenuItem_Click", path);
+                pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+                Assert.Equal(path, pd.projectName);
+                Assert.Equal(1, pd.ls_finishedDepth);
+                Assert.Equal(server.Url, pd.ls_primeUrl);
+                Assert.Equal(new[] { server.Url + "contact2.html" }, pd.curProjLinks.ToArray());
+                List<string> seen = TestEnv.Answering(() =>
+                {
+                    TestEnv.Call(form, "resumeToolStripMenuItem_Click", form, EventArgs.Empty);
+                    TestEnv.Pump(() => form._Spider.Busy);
+                    TestEnv.Pump(() => !form._Spider.Busy);
+                }, f => f.Close());
+                Assert.Contains(seen, s => s.Contains("Done"));
+                Assert.Equal("/private", Spider.robotExcludes[server.Url]);
+                Assert.Contains("E-Mail|two@chain-shop.com", TestEnv.Rows(form.extractionData));
+                Assert.DoesNotContain("/contact3.html", server.Hits);
+                Assert.DoesNotContain("ls_primeUrl", File.ReadAllText(path));
+                TestEnv.Close(form);
+            }
+        }
+
+        [Fact]
+        public void BatchRunCrawlsEveryProjectGivenOnCommandLine()
+        {
+            using (PageServer a = new PageServer(new Dictionary<string, string> { { "/", "<p>Sales: sales@alpha-tools.com</p>" } }))
+            using (PageServer b = new PageServer(new Dictionary<string, string> { { "/", "<p>Office: office@beta-bakery.com</p>" } }))
+            {
+                string dir = TestEnv.NewFolder();
+                List<string> args = new List<string> { "x", "x", "x" };
+                foreach (PageServer server in new[] { a, b })
+                {
+                    ProjectData pd = new ProjectData();
+                    pd.projectName = Path.Combine(dir, args.Count + ".wrj");
+                    pd.startUrl = server.Url;
+                    pd.retreivalDepth = 1;
+                    pd.maxCrawlTime = 60;
+                    pd.dataFolder = "";
+                    pd.saveProject();
+                    args.Add(pd.projectName);
+                }
+                FormMain form = TestEnv.NewForm();
+                form.runProjects(args.ToArray());
+                TestEnv.Pump(() => b.Hits.Contains("/") && !form.spiderOn && !form._Spider.Busy);
+                Assert.Contains("/", a.Hits);
+                string contacts;
+                using (StreamReader sr = new StreamReader(new FileStream(Path.Combine(TestEnv.IxviDor, "contact.txt"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                    contacts = sr.ReadToEnd();
+                Assert.Contains("sales@alpha-tools.com", contacts);
+                Assert.Contains("office@beta-bakery.com", contacts);
+                TestEnv.Close(form);
+            }
+        }
+    }
+}
