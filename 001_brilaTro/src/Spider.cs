@@ -302,6 +302,8 @@ namespace brilaTro
                 {
                     MessageBox.Show("Server!! " + aex.Message);
                 }
+                // Frees the connection for the next results page (two per server or proxy).
+                result.Close();
             }
             catch (WebException wex)
             {
