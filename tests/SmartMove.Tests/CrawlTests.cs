@@ -137,5 +137,26 @@ namespace SmartMove.Tests
                 TestEnv.Close(form);
             }
         }
+
+        [Fact]
+        public void ClosingDuringCrawlWaitsForReady()
+        {
+            using (PageServer server = new PageServer(Chain))
+            {
+                server.Slow = "/";
+                FormMain form = TestEnv.NewForm();
+                ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+                pd.startUrl = server.Url;
+                pd.maxCrawlTime = 60;
+                pd.dataFolder = "";
+                TestEnv.Call(form, "onStart");
+                TestEnv.Pump(() => server.Hits.Contains("/"));
+                List<string> seen = TestEnv.Answering(() => { form.Close(); Application.DoEvents(); }, f => f.Close());
+                Assert.Contains(seen, s => s.Contains("Please Wait for Ready Signal!"));
+                Assert.False(form.IsDisposed);
+                TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
+                TestEnv.Close(form);
+            }
+        }
     }
 }
