@@ -143,10 +143,17 @@ namespace SmartMove.Tests
             return seen;
         }
 
-        // Answers an open or save file dialog with path, typed and accepted as a user does.
+        // Answers an open or save file dialog with path, typed and accepted as a user does; any
+        // other window (a message box) is closed.
         internal static void AnswerFile(Form f, string path)
         {
-            FileDialog dialog = Get<FileDialog>(f, "owner");
+            FieldInfo owner = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (owner == null)
+            {
+                f.Close();
+                return;
+            }
+            FileDialog dialog = (FileDialog)owner.GetValue(f);
             Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
             Get<Button>(dialog, "openSaveButton").PerformClick();
         }
