@@ -118,19 +118,27 @@ namespace SmartMove.Tests
             TestEnv.Close(form);
         }
 
+        // Starts a crawl of server's slow start page from the Start handler and waits until that
+        // page is asked for.
+        static FormMain StartSlowCrawl(PageServer server)
+        {
+            server.Slow = "/";
+            FormMain form = TestEnv.NewForm();
+            ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+            pd.startUrl = server.Url;
+            pd.maxCrawlTime = 60;
+            pd.dataFolder = "";
+            TestEnv.Call(form, "onStart");
+            TestEnv.Pump(() => server.Hits.Contains("/"));
+            return form;
+        }
+
         [Fact]
         public void StopEndsCrawlWhileFirstPageLoads()
         {
             using (PageServer server = new PageServer(Chain))
             {
-                server.Delay = 1500;
-                FormMain form = TestEnv.NewForm();
-                ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
-                pd.startUrl = server.Url;
-                pd.maxCrawlTime = 60;
-                pd.dataFolder = "";
-                TestEnv.Call(form, "onStart");
-                TestEnv.Pump(() => server.Hits.Contains("/"));
+                FormMain form = StartSlowCrawl(server);
                 TestEnv.Call(form, "buttonStop_Click", form, EventArgs.Empty);
                 TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
                 Assert.DoesNotContain("/contact1.html", server.Hits);
@@ -143,14 +151,7 @@ namespace SmartMove.Tests
         {
             using (PageServer server = new PageServer(Chain))
             {
-                server.Slow = "/";
-                FormMain form = TestEnv.NewForm();
-                ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
-                pd.startUrl = server.Url;
-                pd.maxCrawlTime = 60;
-                pd.dataFolder = "";
-                TestEnv.Call(form, "onStart");
-                TestEnv.Pump(() => server.Hits.Contains("/"));
+                FormMain form = StartSlowCrawl(server);
                 List<string> seen = TestEnv.Answering(() => { form.Close(); Application.DoEvents(); }, f => f.Close());
                 Assert.Contains(seen, s => s.Contains("Please Wait for Ready Signal!"));
                 Assert.False(form.IsDisposed);

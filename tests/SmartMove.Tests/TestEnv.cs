@@ -178,7 +178,6 @@ namespace SmartMove.Tests
         readonly HttpListener listener = new HttpListener();
         internal readonly string Url;
         internal readonly List<string> Hits = new List<string>();
-        internal int Delay;
         internal string Slow = "";
 
         internal PageServer(Dictionary<string, string> pages)
@@ -197,7 +196,8 @@ namespace SmartMove.Tests
                     try { c = listener.GetContext(); } catch (Exception) { return; }
                     string path = c.Request.Url.AbsolutePath, page;
                     lock (Hits) Hits.Add(path);
-                    Thread.Sleep(path == Slow ? 1500 : Delay);
+                    if (path == Slow)
+                        Thread.Sleep(1500);
                     bool found = pages.TryGetValue(path, out page);
                     byte[] body = Encoding.UTF8.GetBytes(found ? page : "not found");
                     c.Response.StatusCode = found ? 200 : 404;
