@@ -2335,7 +2335,6 @@ namespace brilaTro
             nextQ.Clear();
             visitedUrls.Clear();
             //initialize hash data and Q from disk            
-            char[] sep = { ':' };
             for (int i = 0; i < projectData.curProjLinks.Count; i++)
             {
                 // Saved pending links go into nextQ, so the first pass moves them into curQ like
