@@ -188,21 +188,21 @@ namespace brilaTro
 
         public List<string> getLinkFollowedByStringSR(string s)
         {
-            List<string> res = new List<string>();
-            foreach (semLink sl in getSemLinks())
-            {
-                if (sl.contextIn.Equals(s))
-                    res.Add(sl.link);
-            }
-            return res;
+            return linksWhoseText(delegate(string text) { return text.Equals(s); });
         }
 
         public List<string> getLinkFollowedByStartStringSR(string s)
         {
+            return linksWhoseText(delegate(string text) { return text.StartsWith(s); });
+        }
+
+        // the raw href of each link whose text passes the test, in document order
+        private List<string> linksWhoseText(Predicate<string> test)
+        {
             List<string> res = new List<string>();
             foreach (semLink sl in getSemLinks())
             {
-                if (sl.contextIn.StartsWith(s))
+                if (test(sl.contextIn))
                     res.Add(sl.link);
             }
             return res;
