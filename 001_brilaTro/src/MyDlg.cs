@@ -2326,6 +2326,7 @@ namespace brilaTro
                 }
                 // Page count chosen in SearchEngineDlg, or 0 if that dialog was never accepted.
                 projectData.numPagesSelected = numPages;
+                this.DialogResult = DialogResult.OK;
             }
             // Site source: stores the start URL, both limits and which limit applies. Spinner
             // values are stored even when their control is disabled.

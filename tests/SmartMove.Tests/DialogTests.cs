@@ -69,6 +69,7 @@ namespace SmartMove.Tests
                 else
                     TestEnv.Call(f, "dlgBtnOK_Click", f, EventArgs.Empty);
             });
+            Assert.True(form.Enabled);
             Assert.Equal(ProjectData.sourceType.searchEngine, pd._sourceType);
             Assert.Equal(new[] { "st", "plumber", "springfield" }, pd.keyWords.ToArray());
             Assert.Equal(new[] { "st", "Bing" }, pd.searchEngines.ToArray());
