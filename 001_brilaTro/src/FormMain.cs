@@ -2874,7 +2874,7 @@ namespace brilaTro
             errLog.WriteLine("Open Project dialog opening..");
             
             OpenFileDialog openFileDlg = new OpenFileDialog();
-            openFileDlg.Filter = "WebProject (*.wrj)|";
+            openFileDlg.Filter = "WebProject (*.wrj)|*.wrj";
             openFileDlg.Title = "Select Project File";
             openFileDlg.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             if (openFileDlg.ShowDialog() == DialogResult.OK)
