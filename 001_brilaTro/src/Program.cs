@@ -18,7 +18,12 @@ namespace brilaTro
             {
                 form.Shown += delegate { form.runProjects(args); };
             }
-            Application.Run(form);
+            // A key refused in the Load handler disposes the form without closing it, and under
+            // Mono the loop's quit message would go to the destroyed window; so at the loop's
+            // first idle moment the context lets go of the form and the thread exits.
+            ApplicationContext context = new ApplicationContext(form);
+            Application.Idle += delegate { if (form.IsDisposed) { context.MainForm = null; Application.ExitThread(); } };
+            Application.Run(context);
         }
     }
 }
