@@ -1050,7 +1050,8 @@ namespace brilaTro
 
 									// Prefixes are added innermost first. With all three options
 									// the result reads PageText, text, Meta, meta tags, Url, url,
-									// contacts, separated by "^^~".
+									// contacts, separated by "^^~"; a page without meta tags gets
+									// no Meta pair, since an empty value would shift the pairs.
 									lock (this.contactRule)
 									{
 										if (this._chkUrl)
@@ -1058,7 +1059,7 @@ namespace brilaTro
 												this.getContacts(tokens, pureText);
 										else
 											this.trans = this.getContacts(tokens, pureText);
-										if (this._chkMeta)
+										if (this._chkMeta && this.sMeta != "")
 											this.trans = "Meta^^~" + this.sMeta + "^^~" + this.trans;
 
 										if (this._chkPageText)

@@ -92,6 +92,10 @@ namespace brilaTro
         /// </summary>
         private static int counts = 0;//counts secs - used to break off time exceeded sites
         /// <summary>
+        /// The one timer that calls setTimeOut; startCrawlClock disposes it and starts a new one.
+        /// </summary>
+        private static System.Threading.Timer crawlClock;
+        /// <summary>
         /// crawlSite adds one for each "E-Mail" label left in a page's result after
         /// getFilteredEmail.
         /// </summary>
@@ -191,8 +195,8 @@ namespace brilaTro
         }
         /// <summary>
         /// Resets per-site state before crawlSite starts on a new start URL. primeUrls,
-        /// primeUrlsAttempted, robotExcludes, stopProcess and counts are left untouched, so they
-        /// carry over between the sites of one run.
+        /// primeUrlsAttempted, robotExcludes and stopProcess are left untouched, so they carry over
+        /// between the sites of one run.
         /// </summary>
         private void init()//clean up for next crawl
         {
@@ -217,6 +221,20 @@ namespace brilaTro
                 siteTimedOut = true;
             }
 
+        }
+        /// <summary>
+        /// Starts the crawl time limit from now: counts and siteTimedOut are cleared and the
+        /// previous timer is replaced, so only one timer ticks.
+        /// </summary>
+        private static void startCrawlClock()
+        {
+            counts = 0;
+            siteTimedOut = false;
+            if (crawlClock != null)
+            {
+                crawlClock.Dispose();
+            }
+            crawlClock = new System.Threading.Timer(setTimeOut, null, 1000, 1000);//to set a timeout if user requested crawl time exceedd
         }
         /// <summary>
         /// Stops the whole run: stopProcess keeps switchOnSource from starting further sites,
@@ -1093,7 +1111,8 @@ namespace brilaTro
                 return "";
             }
             // Even positions are labels and odd positions their values. RemoveEmptyEntries drops
-            // empty pieces, so an empty value shifts every later piece by one slot.
+            // the empty pieces that joined parts leave; processWebPage leaves the Meta pair out of
+            // a page without meta tags, so no empty meta value shifts the later pieces.
             string[] emails = raw.Split(new String[] { "^^~" }, StringSplitOptions.RemoveEmptyEntries);
             List<string> emailOnlyVec = new List<string>();
             List<String> useful = new List<String>();//vector of strings that are just emails in the domain of urls and filtered also remove dups within page
@@ -1710,10 +1729,8 @@ namespace brilaTro
             int noThread = projectData.numThreads;
             int size = 0;
             int timeout = projectData.maxCrawlTime * 1000;
-            siteTimedOut = false;
-            // A one-second timer calls setTimeOut; siteTimedOut was cleared just above so the new
-            // site starts without the flag.
-            new System.Threading.Timer(setTimeOut, null, 1000, 1000);//to set a timeout if user requested crawl time exceedd                      
+            // The time limit counts from the start of this site.
+            startCrawlClock();
             int maxDepth = 1000;//user choice if non then 1K (10 in 2.0)
             int curPages = 0;
             // Page-count mode limits the crawl to exactNumPages successful non-txt fetches and
@@ -2374,7 +2391,7 @@ namespace brilaTro
             int noThread = projectData.numThreads;
             int size = 0;
             int timeout = projectData.maxCrawlTime * 1000;
-            new System.Threading.Timer(setTimeOut, null, 1000, 1000);//to set a timeout if user requested crawl time exceedd                      
+            startCrawlClock();
             // Continues at the depth after the last saved one: finished depth 2 with
             // retreivalDepth 4 runs depths 3 and 4. Here a depth of 0 is not replaced by 1000.
             int spiDepth = projectData.ls_finishedDepth + 1;

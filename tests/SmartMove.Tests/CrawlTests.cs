@@ -44,6 +44,21 @@ namespace SmartMove.Tests
         }
 
         [Fact]
+        public void MetaTickedOnPagesWithoutMetaKeepsPairsAndAddressFilter()
+        {
+            using (PageServer server = new PageServer(Site))
+            {
+                FormMain form = TestEnv.NewForm();
+                TestEnv.Crawl(form, p => { p.startUrl = server.Url; p._chkMeta = true; p.noInAddressWords.Add("service"); });
+                List<string> ex = TestEnv.Rows(form.extractionData);
+                Assert.Contains("Url|" + server.Url + "contact.html", ex);
+                Assert.Contains("Fax|217-555-0143", ex);
+                Assert.DoesNotContain(ex, r => r.Contains("service@"));
+                TestEnv.Close(form);
+            }
+        }
+
+        [Fact]
         public void UrlListCrawlVisitsEveryListedUrl()
         {
             using (PageServer a = new PageServer(new Dictionary<string, string> { { "/", "<p>Sales: sales@alpha-tools.com</p>" } }))
@@ -126,11 +141,29 @@ namespace SmartMove.Tests
             FormMain form = TestEnv.NewForm();
             ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
             pd.startUrl = server.Url;
-            pd.maxCrawlTime = 60;
             pd.dataFolder = "";
             TestEnv.Call(form, "onStart");
             TestEnv.Pump(() => server.Hits.Contains("/"));
             return form;
+        }
+
+        [Fact]
+        public void CrawlTimeLimitCountsFromEachCrawlsOwnStart()
+        {
+            // 60 slow pages, each linking on to the next: 90 s and more unless the limit cuts it
+            Dictionary<string, string> chain = Enumerable.Range(0, 60).ToDictionary(i => i == 0 ? "/" : "/" + i + "/", i => "<p><a href=\"/" + (i + 1) + "/\">Contact next</a></p>");
+            using (PageServer site = new PageServer(Site))
+            using (PageServer slow = new PageServer(chain))
+            {
+                FormMain form = TestEnv.NewForm();
+                TestEnv.Crawl(form, p => p.startUrl = site.Url);
+                slow.Slow = "/";
+                DateTime start = DateTime.Now;
+                TestEnv.Crawl(form, p => { p.startUrl = slow.Url; p.retreivalDepth = 100; p.maxCrawlTime = 1; });
+                Assert.InRange((DateTime.Now - start).TotalSeconds, 58, 75);
+                Assert.DoesNotContain("/59/", slow.Hits);
+                TestEnv.Close(form);
+            }
         }
 
         [Fact]

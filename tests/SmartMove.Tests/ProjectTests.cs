@@ -56,7 +56,6 @@ namespace SmartMove.Tests
                 FormMain form = TestEnv.NewForm();
                 ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
                 pd.startUrl = server.Url;
-                pd.maxCrawlTime = 60;
                 pd.dataFolder = "";
                 Menu(form, "saveToolStripMenuItem_Click", path);
                 server.Slow = "/contact1.html";
@@ -104,7 +103,6 @@ namespace SmartMove.Tests
                     pd.projectName = Path.Combine(dir, args.Count + ".wrj");
                     pd.startUrl = server.Url;
                     pd.retreivalDepth = 1;
-                    pd.maxCrawlTime = 60;
                     pd.dataFolder = "";
                     pd.saveProject();
                     args.Add(pd.projectName);

@@ -96,7 +96,6 @@ namespace SmartMove.Tests
             string dir = NewFolder();
             pd.dataFolder = dir;
             pd.projectName = Path.Combine(dir, "site.wrj");
-            pd.maxCrawlTime = 60;
             setup(pd);
             Call(form, "onStart");
             Pump(() => !form.spiderOn && !form._Spider.Busy);
@@ -172,7 +171,8 @@ namespace SmartMove.Tests
         }
     }
 
-    // Serves fixed pages on 127.0.0.1 and records the paths asked for.
+    // Serves fixed pages on 127.0.0.1 and records the paths asked for; a path ending in Slow is
+    // answered after 1.5 s.
     class PageServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
@@ -196,7 +196,7 @@ namespace SmartMove.Tests
                     try { c = listener.GetContext(); } catch (Exception) { return; }
                     string path = c.Request.Url.AbsolutePath, page;
                     lock (Hits) Hits.Add(path);
-                    if (path == Slow)
+                    if (Slow != "" && path.EndsWith(Slow))
                         Thread.Sleep(1500);
                     bool found = pages.TryGetValue(path, out page);
                     byte[] body = Encoding.UTF8.GetBytes(found ? page : "not found");
