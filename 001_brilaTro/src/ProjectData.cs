@@ -714,9 +714,10 @@ public    string startUrl = "http://www.google.com/";
     
     /// <summary>
     /// Reads the file named by projectName line by line. j is the line index within a section and i
-    /// counts the separator lines seen. Scalar fields are overwritten, while list lines are
-    /// appended after whatever the lists already hold. Any exception stops reading, shows a message
-    /// box and leaves the fields already loaded in place.
+    /// counts the separator lines seen. Once the file is open, every setting and list goes back to
+    /// its default (the file name is kept), so the lists hold only the leading entry and what this
+    /// file holds. Any exception stops reading, shows a message box and leaves the fields already
+    /// loaded in place.
     /// </summary>
     public void loadProject()
     {
@@ -730,6 +731,14 @@ public    string startUrl = "http://www.google.com/";
 			char[] seps2 = {','};
 			//read the file
 			StreamReader a = new StreamReader(projectName);
+			string fileName = projectName;
+			InitProjectData();
+			projectName = fileName;
+			curProjLinks.Clear();
+			ls_visitedUrls.Clear();
+			ls_primeUrls.Clear();
+			ls_robotExcludes.Clear();
+			ls_finishedDepth = -1;
 			while((line = a.ReadLine()) != null)
     		{
     			// Cases 0 to 93 cover the settings lines; the separator at line index 94 and the
@@ -746,8 +755,7 @@ public    string startUrl = "http://www.google.com/";
 						// the catch block.
 						case 0: projectName = ls[1].Trim(); break;
 						case 1: _sourceType = getSourceType(ls[1].Trim()); break;
-						// Items are added to the list as it stands, so any entries it held before
-						// loading remain.
+						// Items follow the leading entry that InitProjectData left in the list.
 						case 2: for(int ii = 1; ii < ls2.Length; ii++) searchEngines.Add(ls2[ii]); break;
 						case 3: for(int ii = 1; ii < ls2.Length; ii++) keyWords.Add(ls2[ii]); break;
 						// Convert.ToBoolean accepts the "True" or "False" text that saveProject

@@ -45,6 +45,30 @@ namespace SmartMove.Tests
         }
 
         [Fact]
+        public void SecondOpenedProjectHoldsOnlyItsOwnLists()
+        {
+            string dir = TestEnv.NewFolder();
+            foreach (string name in new[] { "one", "two" })
+            {
+                ProjectData saved = new ProjectData();
+                saved.projectName = Path.Combine(dir, name + ".wrj");
+                saved.urlList.Add("http://127.0.0.1:9/" + name);
+                saved.keyWords.Add(name);
+                saved.saveProject();
+            }
+            File.AppendAllText(Path.Combine(dir, "one.wrj"), "ls_finishedDepth:=1\nls_primeUrl:=http://127.0.0.1:9/\n############### curProjLinks\nhttp://127.0.0.1:9/one/next\n");
+            FormMain form = TestEnv.NewForm();
+            Menu(form, "openToolStripMenuItem_Click", Path.Combine(dir, "one.wrj"));
+            Menu(form, "openToolStripMenuItem_Click", Path.Combine(dir, "two.wrj"));
+            ProjectData pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+            Assert.Equal(Path.Combine(dir, "two.wrj"), pd.projectName);
+            Assert.Equal(new[] { "st", "http://127.0.0.1:9/two" }, pd.urlList.ToArray());
+            Assert.Equal(new[] { "st", "two" }, pd.keyWords.ToArray());
+            Assert.Empty(pd.curProjLinks);
+            TestEnv.Close(form);
+        }
+
+        [Fact]
         public void CrawlStoppedWithStopQClosedReopenedAndResumed()
         {
             Dictionary<string, string> site = new Dictionary<string, string>(CrawlTests.Chain);
