@@ -286,8 +286,8 @@ namespace brilaTro
         }
         /// <summary>
         /// Running workers finish normally; from then on their links go to the form's saved list
-        /// instead of nextQ, so the crawl ends when the queues drain and the saved links can seed a
-        /// resume.
+        /// instead of nextQ, so the crawl ends with the current depth and the saved links can seed
+        /// a resume.
         /// </summary>
         internal void stopQueAllThreads()//stop queueing - will exit once all running threads are closed
         {
@@ -2299,6 +2299,16 @@ namespace brilaTro
                 int ds = primeUrlsAttempted.Count;//each found will be sequentially checked with these two vars
                 if(gui)
                     form.lblSitesProcessed.Invoke(new setSitesProcessed(form.setSitesProcessed), new object[] { ds });
+                // After StopQ the crawl ends with this depth: the links already in nextQ are saved
+                // with the others for the next depth, which is where ResumeCrawlSite starts.
+                if (noNextQ)
+                {
+                    foreach (string qts in nextQ)
+                    {
+                        form.AddToLinkSave(qts);
+                    }
+                    break;
+                }
                 spiDepth++;//only counts at a primeUrl level press c.a profile
             }// loop all depths
             fo.WriteLine("---------------Visited URLs---------------------");
@@ -2658,12 +2668,11 @@ namespace brilaTro
             {
                 fo.WriteLine("visited " + visitedUrls[i]);
             }
-            // The resumed run ends by closing the logs, letting the form update the project data
-            // and clearing Busy.
+            // The resumed run ends by closing its log and flushing contact.txt, which later crawls
+            // go on writing, letting the form update the project data and clearing Busy.
             fo.Flush();
             fo.Close();
             contactRule.fo.Flush();
-            contactRule.fo.Close();
             form.editProjectData();
             MessageBox.Show("Done");
             Busy = false;

@@ -73,6 +73,9 @@ namespace SmartMove.Tests
         {
             Dictionary<string, string> site = new Dictionary<string, string>(CrawlTests.Chain);
             site["/contact2.html"] += "<p><a href=\"contact3.html\">Contact three</a></p>";
+            site["/"] = "<p><a href=\"office.html\">Contact office</a></p>" + site["/"];
+            site["/office.html"] = "<p><a href=\"desk.html\">Contact desk</a></p>";
+            site["/desk.html"] = "<p>Desk</p>";
             site["/robots.txt"] = "User-agent: *\nDisallow: /private\n";
             using (PageServer server = new PageServer(site))
             {
@@ -84,10 +87,12 @@ namespace SmartMove.Tests
                 Menu(form, "saveToolStripMenuItem_Click", path);
                 server.Slow = "/contact1.html";
                 TestEnv.Call(form, "onStart");
-                TestEnv.Pump(() => server.Hits.Contains("/contact1.html"));
+                // StopQ while contact1.html, slow, is still out and office.html has queued its link
+                TestEnv.Pump(() => Spider.nextQ.Contains(server.Url + "desk.html"));
                 TestEnv.Call(form, "onlyOldLinksToolStripMenuItem_Click", form, EventArgs.Empty);
                 TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
                 Assert.DoesNotContain("/contact2.html", server.Hits);
+                Assert.DoesNotContain("/desk.html", server.Hits);
                 TestEnv.Close(form);
                 Assert.Contains("ls_primeUrl:=" + server.Url, File.ReadAllText(path));
 
@@ -97,7 +102,7 @@ namespace SmartMove.Tests
                 Assert.Equal(path, pd.projectName);
                 Assert.Equal(1, pd.ls_finishedDepth);
                 Assert.Equal(server.Url, pd.ls_primeUrl);
-                Assert.Equal(new[] { server.Url + "contact2.html" }, pd.curProjLinks.ToArray());
+                Assert.Equal(new[] { server.Url + "contact2.html", server.Url + "desk.html" }, pd.curProjLinks.ToArray());
                 List<string> seen = TestEnv.Answering(() =>
                 {
                     TestEnv.Call(form, "resumeToolStripMenuItem_Click", form, EventArgs.Empty);
@@ -108,7 +113,18 @@ namespace SmartMove.Tests
                 Assert.Equal("/private", Spider.robotExcludes[server.Url]);
                 Assert.Contains("E-Mail|two@chain-shop.com", TestEnv.Rows(form.extractionData));
                 Assert.DoesNotContain("/contact3.html", server.Hits);
+                Assert.Equal(1, server.Hits.Count(h => h == "/desk.html"));
+                Assert.Equal(1, server.Hits.Count(h => h == "/contact2.html"));
                 Assert.DoesNotContain("ls_primeUrl", File.ReadAllText(path));
+
+                // a Start after the resume, on the same window, still records contacts
+                server.Slow = "";
+                TestEnv.Answering(() =>
+                {
+                    TestEnv.Call(form, "onStart");
+                    TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
+                }, f => f.Close());
+                Assert.Equal("Got 2 EmailIds. Ready!", form.statusLabel.Text);
                 TestEnv.Close(form);
             }
         }

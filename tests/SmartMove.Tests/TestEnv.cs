@@ -171,8 +171,8 @@ namespace SmartMove.Tests
         }
     }
 
-    // Serves fixed pages on 127.0.0.1 and records the paths asked for; a path ending in Slow is
-    // answered after 1.5 s.
+    // Serves fixed pages on 127.0.0.1, each request on its own thread, and records the paths asked
+    // for; a path ending in Slow is answered after 1.5 s.
     class PageServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
@@ -194,17 +194,20 @@ namespace SmartMove.Tests
                 {
                     HttpListenerContext c;
                     try { c = listener.GetContext(); } catch (Exception) { return; }
-                    string path = c.Request.Url.AbsolutePath, page;
-                    lock (Hits) Hits.Add(path);
-                    if (Slow != "" && path.EndsWith(Slow))
-                        Thread.Sleep(1500);
-                    bool found = pages.TryGetValue(path, out page);
-                    byte[] body = Encoding.UTF8.GetBytes(found ? page : "not found");
-                    c.Response.StatusCode = found ? 200 : 404;
-                    c.Response.ContentType = "text/html";
-                    c.Response.ContentLength64 = body.Length;
-                    c.Response.OutputStream.Write(body, 0, body.Length);
-                    c.Response.Close();
+                    ThreadPool.QueueUserWorkItem(delegate
+                    {
+                        string path = c.Request.Url.AbsolutePath, page;
+                        lock (Hits) Hits.Add(path);
+                        if (Slow != "" && path.EndsWith(Slow))
+                            Thread.Sleep(1500);
+                        bool found = pages.TryGetValue(path, out page);
+                        byte[] body = Encoding.UTF8.GetBytes(found ? page : "not found");
+                        c.Response.StatusCode = found ? 200 : 404;
+                        c.Response.ContentType = "text/html";
+                        c.Response.ContentLength64 = body.Length;
+                        c.Response.OutputStream.Write(body, 0, body.Length);
+                        c.Response.Close();
+                    });
                 }
             });
             t.IsBackground = true;
