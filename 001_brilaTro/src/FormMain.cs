@@ -822,6 +822,19 @@ namespace brilaTro
            
         }
         /// <summary>
+        /// Empties the state that onClosing saves, so it holds only what the crawl or resume that
+        /// starts now finds.
+        /// </summary>
+        private void clearLinkSave()
+        {
+            curProjLinks.Clear();
+            ls_visitedUrls.Clear();
+            ls_primeUrls.Clear();
+            ls_robotExcludes.Clear();
+            ls_primeUrl = "";
+            ls_finishedDepth = -1;
+        }
+        /// <summary>
         /// Overwrites both values on every call, so the last report before closing is the one
         /// saved.
         /// </summary>
@@ -2124,6 +2137,7 @@ namespace brilaTro
             // returns.
             if (!_Spider.Busy)
             {
+                clearLinkSave();
                 spiderOn=true;
                 ThreadStart ts = new System.Threading.ThreadStart(_Spider.switchOnSource);
                 Thread td = new Thread(ts);
@@ -2991,6 +3005,7 @@ namespace brilaTro
             Spider.projectData = defProjectData;
             if (!_Spider.Busy)
             {
+                clearLinkSave();
                 ThreadStart ts = new System.Threading.ThreadStart(_Spider.ResumeCrawlSite);
                 Thread td = new Thread(ts);
                 td.Start();

@@ -917,7 +917,8 @@ namespace brilaTro
             return null;
         }
         /// <summary>
-        /// Entry point for a run: resets the running totals, crawls each start URL in turn
+        /// Entry point for a run: resets the running totals, prime authorities and robots
+        /// exclusions, crawls each start URL in turn
         /// according to the source type, and then lets the form run onReady. stopProcess is checked
         /// before each site, so after AbortProcess the remaining sites are skipped.
         /// </summary>
@@ -926,6 +927,8 @@ namespace brilaTro
             contactRule.setProject(projectData);
             Spider.numPagesTotal = 0;//test for multi URL case since counts global URLs
             primeUrlsAttempted.Clear();
+            primeUrls.Clear();
+            robotExcludes.Clear();
             if (projectData._sourceType == ProjectData.sourceType.searchEngine)
             {
                 List<string> lin = new List<string>();//consolidated across all selected search engines
@@ -2357,8 +2360,9 @@ namespace brilaTro
             Busy = true;
             /////////-important
             curQ.Clear();
-            // primeUrls and robotExcludes are not cleared; the saved entries are added to whatever
-            // they already hold.
+            // Only the saved entries go into primeUrls and robotExcludes, not those of earlier runs.
+            primeUrls.Clear();
+            robotExcludes.Clear();
             nextQ.Clear();
             visitedUrls.Clear();
             //initialize hash data and Q from disk            
@@ -2661,6 +2665,16 @@ namespace brilaTro
                         fo.WriteLine("nextQ:" + (string)myEnumerator1.Current);
                     }
                 } //loop to go thru a given depth
+                // After StopQ the resumed crawl ends with this depth too, saving nextQ with the
+                // other pending links, so a later Resume starts at the next depth.
+                if (noNextQ)
+                {
+                    foreach (string qts in nextQ)
+                    {
+                        form.AddToLinkSave(qts);
+                    }
+                    break;
+                }
                 spiDepth++;//only counts at a primeUrl level press c.a profile
             }// loop all depths
             fo.WriteLine("---------------Visited URLs---------------------");

@@ -129,6 +129,63 @@ namespace SmartMove.Tests
             }
         }
 
+        // Crawls another site on the form, then opens path and runs the job (Start or Resume) with
+        // a StopQ once ready says so, and closes the form as Exit does.
+        static void StopAfterOtherSite(PageServer other, string path, string job, Func<bool> ready)
+        {
+            FormMain form = TestEnv.NewForm();
+            TestEnv.Crawl(form, pd => pd.startUrl = other.Url);
+            Menu(form, "openToolStripMenuItem_Click", path);
+            TestEnv.Answering(() =>
+            {
+                TestEnv.Call(form, job, form, EventArgs.Empty);
+                TestEnv.Pump(ready);
+                TestEnv.Call(form, "onlyOldLinksToolStripMenuItem_Click", form, EventArgs.Empty);
+                TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
+            }, f => f.Close());
+            TestEnv.Close(form);
+            Assert.DoesNotContain(other.Url, File.ReadAllText(path));
+        }
+
+        [Fact]
+        public void ResumeStoppedWithStopQResumesAgainAndSavesOnlyItsProject()
+        {
+            Dictionary<string, string> site = new Dictionary<string, string>
+            {
+                { "/", "<p><a href=\"a.html\">Contact a</a> <a href=\"b.html\">Contact b</a></p>" },
+                { "/a.html", "<p><a href=\"c.html\">Contact c</a></p>" },
+                { "/b.html", "<p><a href=\"d.html\">Contact d</a></p>" },
+                { "/c.html", "<p>c</p>" },
+                { "/d.html", "<p>d</p>" },
+            };
+            using (PageServer server = new PageServer(site))
+            using (PageServer other = new PageServer(new Dictionary<string, string> { { "/", "<p><a href=\"x.html\">Contact x</a></p>" }, { "/x.html", "<p>x</p>" } }))
+            {
+                ProjectData pd = new ProjectData();
+                pd.projectName = Path.Combine(TestEnv.NewFolder(), "abcd.wrj");
+                pd.startUrl = server.Url;
+                pd.dataFolder = "";
+                pd.saveProject();
+                server.Slow = "/";
+                StopAfterOtherSite(other, pd.projectName, "buttonStart_Click", () => server.Hits.Contains("/"));
+                // the resume stops while b.html, slow, is out and a.html has queued its link
+                server.Slow = "/b.html";
+                StopAfterOtherSite(other, pd.projectName, "resumeToolStripMenuItem_Click", () => Spider.nextQ.Contains(server.Url + "c.html"));
+
+                FormMain form = TestEnv.NewForm();
+                Menu(form, "openToolStripMenuItem_Click", pd.projectName);
+                TestEnv.Answering(() =>
+                {
+                    TestEnv.Call(form, "resumeToolStripMenuItem_Click", form, EventArgs.Empty);
+                    TestEnv.Pump(() => form._Spider.Busy);
+                    TestEnv.Pump(() => !form._Spider.Busy);
+                }, f => f.Close());
+                TestEnv.Close(form);
+                foreach (string page in site.Keys)
+                    Assert.Equal(1, server.Hits.Count(h => h == page));
+            }
+        }
+
         [Fact]
         public void BatchRunCrawlsEveryProjectGivenOnCommandLine()
         {
