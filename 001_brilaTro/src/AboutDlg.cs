@@ -176,16 +176,25 @@ namespace brilaTro
 
             g.DrawString("SmartMove", fnt, sb, pf);
 
+            fnt.Dispose();
             fnt = new Font("Arial", 14);
             pf = new PointF(200, y - 10);
 
             g.DrawString("Version 1.0", fnt, sb, pf);
 
+            sb.Dispose();
             sb = new SolidBrush(Color.Blue);
+            fnt.Dispose();
             fnt = new Font("Arial", 10);
             pf = new PointF(200, y + 30);
 
             g.DrawString("www.obvitecSmart.example", fnt, sb, pf);
+            // Each paint releases the GDI objects it made.
+            fnt.Dispose();
+            sb.Dispose();
+            linerGradientBrush.Dispose();
+            p.Dispose();
+            p1.Dispose();
 
         }
 

@@ -456,7 +456,7 @@ namespace brilaTro
 								}
 								else
 								{
-									String src = @"((\w+)([(.com)(.co.in)(.org)(.edu)(.net)]+))";
+									String src = @"((\w+)((\.com)|(\.co\.in)|(\.org)|(\.edu)|(\.net))+)";
 									Regex rgx = new Regex(src);
 									MatchCollection matches = rgx.Matches(line);
 									this.trialURL = matches[0].Groups[0].Value;
@@ -1285,14 +1285,14 @@ namespace brilaTro
 				if (r1.Matches(line).Count != 0) hasState = true;
 			}
 
-			// For the i-th match, the loop appends Groups[i] followed by " ,". A non-empty result
-			// replaces Tel_land and is sent to the output.
+			// Each match is appended followed by " ,". A non-empty result replaces Tel_land and is
+			// sent to the output.
 			StringBuilder bldr = new StringBuilder();
 			MatchCollection coll = r1.Matches(line);
 			for (int i = 0; i < coll.Count; i++)
 			{
 				Match mat = coll[i];
-				String stri = mat.Groups[i].Value;
+				String stri = mat.Groups[0].Value;
 				bldr.Append(stri); bldr.Append(" ,");
 				hasState = true;
 			}
@@ -1314,8 +1314,9 @@ namespace brilaTro
 		{
 
 			this.candEmail = this._EmailHandler.getEmail(line, fo);
+			bool noEmail = this.candEmail.Equals("");
 			this.upDateEmailData();
-			if (this.candEmail.Equals(""))
+			if (noEmail)
 			{
 				return false;
 			}
@@ -1376,7 +1377,7 @@ namespace brilaTro
 			if (matchD3 != null)
 				if (matchD3.Success)
 				{
-					this.Tel_land = matchD3.Groups[0].Value;
+					this.Tel_Fax = matchD3.Groups[0].Value;
 					foundFax = true;
 				}
 			return foundFax;
@@ -1399,7 +1400,7 @@ namespace brilaTro
 			for (int i = 0; i < matchColl3.Count; i++)
 			{
 				Match mat = matchColl3[i];
-				String stri = mat.Groups[i].Value;
+				String stri = mat.Groups[0].Value;
 				bldr.Append(stri); bldr.Append(" ,");
 				foundURL = true;
 			}
@@ -1411,7 +1412,7 @@ namespace brilaTro
 				for (int i = 0; i < matchColl3.Count; i++)
 				{
 					Match mat = matchColl3[i];
-					String stri = mat.Groups[i].Value;
+					String stri = mat.Groups[0].Value;
 					bldr.Append(stri); bldr.Append(" ,");
 					foundURL = true;
 				}

@@ -44,6 +44,7 @@ namespace brilaTro
                 {
                     this.validDomains.Add(domain.Trim());
                 }
+                sr.Close();
             }
             catch (Exception ex)
             {
@@ -64,7 +65,7 @@ namespace brilaTro
                 Match m4 = matches4[i];
                 GroupCollection groups4 = m4.Groups;
                 String grp4_0 = m4.Groups[0].Value;
-                sb.Append(grp4_0);
+                sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_0); //each further address is a pair of its own
                 flag = true;
             }
             if (!flag)
@@ -74,7 +75,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4_0 = m4.Groups[0].Value;
-                    sb.Append(grp4_0);
+                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_0);
                     flag = true;
                 }
             }
@@ -85,7 +86,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4_2_3 = (m4.Groups[2].Value + "@" + m4.Groups[3].Value + ".com");
-                    sb.Append(grp4_2_3);
+                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_2_3);
                     flag = true;
                 }
             }
@@ -97,7 +98,7 @@ namespace brilaTro
                     Match m4 = matches4[i];
                     GroupCollection groups4 = m4.Groups;
                     String g = m4.Groups[0].Value;
-                    sb.Append(g);
+                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + g);
                     flag = true;
                 }
             }
@@ -108,7 +109,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4_2_3 = (m4.Groups[2].Value + "@" + m4.Groups[3].Value + ".org");
-                    sb.Append(grp4_2_3);
+                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_2_3);
                     flag = true;
                 }
             }
@@ -120,7 +121,7 @@ namespace brilaTro
                     Match m4 = matches4[i];
                     GroupCollection groups4 = m4.Groups;
                     string grp4 = m4.Groups[1].Value + "@" + m4.Groups[2].Value;
-                    sb.Append(grp4);
+                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4);
                     flag = true;
                 }
             }
@@ -131,7 +132,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4 = (m4.Groups[1].Value + "@" + m4.Groups[2].Value);
-                    sb.Append(grp4);
+                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4);
                     flag = true;
                 }
             }
@@ -142,7 +143,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4 = (m4.Groups[1].Value + "@" + m4.Groups[2].Value + ".com");
-                    sb.Append(grp4);
+                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4);
                     flag = true;
                 }
             }

@@ -644,9 +644,9 @@ namespace brilaTro
         public FormMain()
         {
             // The log path is ErrorLog.txt inside the application's folder under the user's
-            // ApplicationData; StreamWriter truncates any previous log and needs that folder to
-            // exist already.
+            // ApplicationData, created here on a first run; StreamWriter truncates any previous log.
             string logDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            System.IO.Directory.CreateDirectory(logDir + "\\ixviDor\\SmartMove");
             logDir = logDir + "\\ixviDor\\SmartMove\\ErrorLog.txt";
             errLog = new StreamWriter(logDir);
             
@@ -1355,15 +1355,15 @@ namespace brilaTro
 
                             if (i == 0)
                             {
-                                sw.WriteLine("<URL> " + fields[i] + " </URL>");
+                                sw.WriteLine("<URL> " + System.Security.SecurityElement.Escape(fields[i]) + " </URL>");
                             }
                             else if (i == 1)
                             {
-                                sw.WriteLine("<Size> " + fields[i] + " </Size>");
+                                sw.WriteLine("<Size> " + System.Security.SecurityElement.Escape(fields[i]) + " </Size>");
                             }
                             else if (i == 2)
                             {
-                                sw.WriteLine("<Status> " + fields[i] + " </Status>");
+                                sw.WriteLine("<Status> " + System.Security.SecurityElement.Escape(fields[i]) + " </Status>");
                             }
                         }
                         sw.WriteLine("</SessionDataType>");
@@ -1597,7 +1597,7 @@ namespace brilaTro
                         {
                             MessageBox.Show("Error in number of fields");
                         }
-                        sw.WriteLine("<" + fields[0] + "> " + fields[1] + "</" + fields[0] + "> ");
+                        sw.WriteLine("<" + System.Xml.XmlConvert.EncodeName(fields[0]) + "> " + System.Security.SecurityElement.Escape(fields[1]) + "</" + System.Xml.XmlConvert.EncodeName(fields[0]) + "> ");
 
                     }
                 }
@@ -1839,7 +1839,7 @@ namespace brilaTro
                         }
                         for (int i = 0; i < fields2.Length; i++)
                         {
-                            sw.WriteLine("<" + fields[i] + "> " + fields2[i] + " </" + fields[i] + "> ");
+                            sw.WriteLine("<" + System.Xml.XmlConvert.EncodeName(fields[i]) + "> " + System.Security.SecurityElement.Escape(fields2[i]) + " </" + System.Xml.XmlConvert.EncodeName(fields[i]) + "> ");
                         }
                         sw.WriteLine("</unnamedTableDataRecord>");
                     }
@@ -2123,7 +2123,9 @@ namespace brilaTro
         {
          
             clearDisplay(); 
-            // The first tick comes one second after start, then every second.
+            // The first tick comes one second after start, then every second; the last session's
+            // timer stops, so one timer counts.
+            if (processTime != null) processTime.Dispose();
             processTime = new System.Threading.Timer(new TimerCallback(upDateTime), null, 1000, 1000);
             // The spinner keeps NumericUpDown's default 0..100 range and starts at 10; its value
             // is passed through unchanged, zero included.
@@ -2495,9 +2497,9 @@ namespace brilaTro
 
             }
             
-            // The state block is appended only when links were recorded, and it needs curProject
-            // to have been set by Open or Save.
-            if (curProjLinks.Count > 0)
+            // The state block is appended only when links were recorded and Open or Save has set
+            // curProject; a project never opened or saved has no file to hold it.
+            if (curProjLinks.Count > 0 && !curProject.Equals(""))
             {
 
                 using (StreamWriter outputFile = File.AppendText(curProject)) {

@@ -37,7 +37,7 @@ namespace brilaTro
             len = streamAsString.Length;
             chars = streamAsString.ToCharArray();
             StringBuilder content = new StringBuilder();
-            Token tok = null;
+            Token tok = new Token(TokenType.TextToken, "", "", 0); //text before the first tag
             string tagName = "";
             int i = 0;
             try
@@ -115,9 +115,10 @@ namespace brilaTro
                     }
                     else
                     {
-                        // This runs on the first character after a space, so for "<!-- hi -->" the
-                        // buffer "!-- " sets tagName to "!--" when 'h' is reached.
-                        if ((tagName.Equals("")) && (content.ToString().EndsWith(" ")))
+                        // Inside a tag this runs on the first character after a space, so for
+                        // "<!-- hi -->" the buffer "!-- " sets tagName to "!--" when 'h' is reached,
+                        // or right after "!--" when no space follows it.
+                        if (tok.tokenType != TokenType.TextToken && (tagName.Equals("")) && (content.ToString().EndsWith(" ") || content.ToString().Equals("!--")))
                         {
                             tagName = content.ToString().Trim();
                             if (tagName.Equals("!--"))

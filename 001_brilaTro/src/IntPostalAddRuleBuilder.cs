@@ -144,7 +144,7 @@ namespace brilaTro
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine(i + ")  " + examples.Count + "   ex=" + baseExample + "-pa=" + rawPattern.ToString());
+				Console.WriteLine(i + ")  " + examples.Count + "   ex=" + baseExample + "-pa=" + rawPattern);
 				Console.WriteLine(e.Message);
 				Console.WriteLine(e.StackTrace);
 			}
@@ -159,7 +159,7 @@ namespace brilaTro
 				while ((eg = fi.ReadLine()) != null)
 				{
 					Regex re = new Regex("\\s+");
-					re.Replace(eg, " ");
+					eg = re.Replace(eg, " ");
 					eg = eg.Trim();
 					examples.Add(eg);
 				}
@@ -234,6 +234,7 @@ namespace brilaTro
 				{
 					fo.WriteLine("   number of rules with ct=1  = " + Convert.ToString(singleCountRules));
 				}
+				fo.Close();
 			}
 			catch (Exception e)
 			{

@@ -174,10 +174,12 @@ namespace brilaTro
 					// is added with its periods and a trailing space.
 					for (int pIdx=0;pIdx<=i;pIdx++)
 						po.AddressLine+=(components[pIdx]+ " ");
-					// IndexOf finds the first occurrence of the last matched word, which may sit
-					// earlier in the text. Example: for '12 Main St, Springfield' with all three
-					// words matching, lastWord 'St' is at 8, idx is 10 and bal is ', Springfield'.
-					int idx=example.IndexOf(lastWord)+lastWord.Length;
+					// Each matched word is looked for after the one before it, so idx ends just
+					// after the last matched word. Example: for '12 Main St, Springfield' with all
+					// three words matching, idx is 10 and bal is ', Springfield'.
+					int idx=0;
+					for (int pIdx=0;pIdx<=i;pIdx++)
+						idx=example.IndexOf(components[pIdx],idx)+components[pIdx].Length;
 					
 					// When the matched words run to the end of the text, bal keeps whatever the
 					// caller passed in.
@@ -236,7 +238,7 @@ namespace brilaTro
 					{
 						// prevIdx moves past each hit, so a repeated name is located at its next
 						// occurrence and not the first.
-						currIndex=line.IndexOf(cityStr,prevIdx);
+						currIndex=(" "+line+" ").IndexOf(" "+cityStr+" ",prevIdx);
 						prevIdx=currIndex+1;
 						if (i+1<tokens.Length)
 						{
@@ -266,8 +268,9 @@ namespace brilaTro
 				}
 			}
 			
-			if (tokens.Length>=2)
+			if (tokens.Length>=2 && !cityFound)
 			{
+				prevIdx=0;
 				for (int i=2;i<tokens.Length;i++)
 				{
 					cityStr=tokens[i-2];
@@ -279,7 +282,7 @@ namespace brilaTro
 					int chkLen=chk.Length;
 					if (ut.cities.contains(cityStr))
 					{
-						currIndex=line.IndexOf(cityStr,prevIdx);
+						currIndex=(" "+line+" ").IndexOf(" "+cityStr+" ",prevIdx);
 						prevIdx=currIndex+1;
 						if (i+1<tokens.Length)
 						{
@@ -307,6 +310,7 @@ namespace brilaTro
 				if (!cityFound)
 				{
 					currIndex=0;
+					prevIdx=0;
 					limitFound=false;
 					for (int i=1;i<tokens.Length;i++)
 					{
@@ -317,7 +321,7 @@ namespace brilaTro
 						int chkLen=chk.Length;
 						if (ut.cities.contains(cityStr))
 						{
-							currIndex=line.IndexOf(cityStr,prevIdx);
+							currIndex=(" "+line+" ").IndexOf(" "+cityStr+" ",prevIdx);
 							prevIdx=currIndex+1;
 							if (i+1<tokens.Length)
 							{
@@ -345,6 +349,7 @@ namespace brilaTro
 			if (!cityFound)
 			{
 				currIndex=0;
+				prevIdx=0;
 				limitFound=false;
 				for (int i=0;i<tokens.Length;i++)
 				{
@@ -352,7 +357,7 @@ namespace brilaTro
 					int chkLen=chk.Length;
 					if (ut.cities.contains(tokens[i]))
 					{
-						currIndex=line.IndexOf(tokens[i],prevIdx);
+						currIndex=(" "+line+" ").IndexOf(" "+tokens[i]+" ",prevIdx);
 						prevIdx=currIndex+1;
 						if (i+1<tokens.Length)
 						{
@@ -533,11 +538,13 @@ namespace brilaTro
 				if (i!=-1)
 				{
 					string lastWord=(components[i]);
-					// Appends as matchesExample does, and bal starts after the first occurrence of
-					// the last kept word in the normalised text.
+					// Appends as matchesExample does, and bal starts after the last kept word in
+					// the normalised text.
 					for (int pIdx=0;pIdx<=i;pIdx++)
 						po.AddressLine+=(components[pIdx]+ " ");
-					int idx=example.IndexOf(lastWord)+lastWord.Length;
+					int idx=0;
+					for (int pIdx=0;pIdx<=i;pIdx++)
+						idx=example.IndexOf(components[pIdx],idx)+components[pIdx].Length;
 					
 					if (idx<example.Length)
 					{
@@ -561,7 +568,7 @@ namespace brilaTro
 		/// </summary>
 		internal bool matchesExampleSimple(string example,ref string bal, ContactRule ut,ref postalAddress po)
 		{
-			IntwordFeatures wdfFeatures=new IntwordFeatures();
+			wordFeatures wdfFeatures=new wordFeatures();
 			bool retVal=true;
 			int i=0;
 			char[] splitArr, splitArr1;
@@ -581,6 +588,7 @@ namespace brilaTro
 					wd=reg.Replace(wd,"");
 				
 				wordFeatures wdf=null;
+				wdf=wdfFeatures.getFeatures(wd,ut);
 				try
 				{
 					if ((fIdx<wdfs.Count) && !(wdfs[fIdx].FeaturesMatch(wdf,ut)))
@@ -607,7 +615,9 @@ namespace brilaTro
 					string lastWord=(components[i]);
 					for (int pIdx=0;pIdx<=i;pIdx++)
 						po.AddressLine+=(components[pIdx]+ " ");
-					int idx=example.IndexOf(lastWord)+lastWord.Length;
+					int idx=0;
+					for (int pIdx=0;pIdx<=i;pIdx++)
+						idx=example.IndexOf(components[pIdx],idx)+components[pIdx].Length;
 					
 					if (idx<example.Length)
 					{

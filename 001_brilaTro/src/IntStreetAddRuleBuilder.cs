@@ -144,11 +144,11 @@ namespace brilaTro
                 {
                     // Commas and slashes are padded with spaces before splitting, and the parts
                     // are not trimmed afterwards, so "12 MG Road, Pune" gives "12 MG Road " and a
-                    // " Pune" with leading spaces.
+                    // " Pune" with a leading space.
                     eg = eg.Replace(",", " , ");
                     eg = eg.Replace("/", " / ");
                     Regex re = new Regex("\\s+");
-                    re.Replace(eg, " ");
+                    eg = re.Replace(eg, " ");
                     eg = eg.Trim();
                     // A line with any comma is split on commas only, so its slashes stay inside
                     // the fragments. A line without commas is split on slashes, so "Flat 3/4"
@@ -206,6 +206,7 @@ namespace brilaTro
                     fo.WriteLine();
                 }
                 fo.WriteLine("   number of rules with ct=1  = " +  Convert.ToString(singleCountRules));
+                fo.Close();
             }
             catch (Exception e)
             {

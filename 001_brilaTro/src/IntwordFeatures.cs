@@ -224,13 +224,13 @@ namespace brilaTro
 			else
 				directions=false;
 			
-			// Only one join is tried. When wdp is non-empty and wd is not a comma, 'wdp wd' is
+			// Only one join is tried. When wdp is non-empty and not a comma, 'wdp wd' is
 			// looked up and 'wd wd1' never is. Example: wdp 'New' and wd 'York' look up 'New
 			// York'.
 			if (ut.cities.contains(wd))
 				isCity=true;
 			else
-				if ((!wdp.Equals("")) && (!wd.Equals(",")))
+				if ((!wdp.Equals("")) && (!wdp.Equals(",")))
 			{
 				string cityWd=wdp+" "+wd;
 				if (ut.cities.contains(cityWd))
@@ -288,7 +288,7 @@ namespace brilaTro
 					return true;
 				}
 				join2=wd+" "+wd1;
-				if (ut.isCountryZIP(wd,join2,wd1,ref zip))
+				if (ut.isCountryZIP(wdp,join2,wd2,ref zip))
 				{
 					return true;
 				}
@@ -298,13 +298,13 @@ namespace brilaTro
 		
 		internal void showPattern(StreamWriter fo)
 		{
-			// Prints six of the flags to the console, one per line.
-			Console.WriteLine("directions:"+Convert.ToString(directions));
-			Console.WriteLine("isStreetAbs:"+Convert.ToString(isStreetAbs));
-			Console.WriteLine("isUnitAbs:"+Convert.ToString(isUnitAbs));
-			Console.WriteLine("isNumericPlus:"+Convert.ToString(isNumericPlus));
-			Console.WriteLine("isAlpha:"+Convert.ToString(isAlpha));
-			Console.WriteLine("StartsCap:"+Convert.ToString(StartsCap));
+			// Writes six of the flags to fo, one per line.
+			fo.WriteLine("directions:"+Convert.ToString(directions));
+			fo.WriteLine("isStreetAbs:"+Convert.ToString(isStreetAbs));
+			fo.WriteLine("isUnitAbs:"+Convert.ToString(isUnitAbs));
+			fo.WriteLine("isNumericPlus:"+Convert.ToString(isNumericPlus));
+			fo.WriteLine("isAlpha:"+Convert.ToString(isAlpha));
+			fo.WriteLine("StartsCap:"+Convert.ToString(StartsCap));
 		}
 		
 		internal bool wordFeaturesMatch(string wordA, string wordB)

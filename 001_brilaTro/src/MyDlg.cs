@@ -2226,36 +2226,6 @@ namespace brilaTro
             // index is read again here because it decides which source block below runs.
             SourceType = sourceTabControl.SelectedIndex;
 
-            // Snapshot of the email-filter qualifiers. After btnEmailFilter_Click they exist only
-            // in projectData, and InitProjectData would otherwise wipe them.
-            ProjectData tmpData = new ProjectData(); //this data is to hold the email filter selections
-            copyList(projectData.exceptMailServices, tmpData.exceptMailServices);
-            copyList(projectData.preferredWordsList, tmpData.preferredWordsList);
-            copyList(projectData.noInDomainWords, tmpData.noInDomainWords);
-            copyList(projectData.noInAddressWords, tmpData.noInAddressWords);
-            copyList(projectData.AddressMustWords, tmpData.AddressMustWords);
-            copyList(projectData.pageTitleWords, tmpData.pageTitleWords);
-
-            tmpData.noDuplicateDomains = projectData.noDuplicateDomains;
-            tmpData.emailToMatchUrlDomain = projectData.emailToMatchUrlDomain;
-            tmpData.noDuplicateUrlDomains = projectData.noDuplicateUrlDomains;
-            // Resets projectData before anything is written back, so every list below is appended
-            // to a fresh object instead of growing on each OK. The qualifiers saved above are then
-            // copied back, skipping index 0 as usual.
-            projectData.InitProjectData(); //refresh... clean then copy back
-            projectData.dataFolder = txtDataFolder.Text;
-            copyList(tmpData.exceptMailServices, projectData.exceptMailServices);
-            copyList(tmpData.preferredWordsList, projectData.preferredWordsList);
-            copyList(tmpData.noInDomainWords, projectData.noInDomainWords);
-            copyList(tmpData.noInAddressWords, projectData.noInAddressWords);
-            copyList(tmpData.AddressMustWords, projectData.AddressMustWords);
-            copyList(tmpData.pageTitleWords, projectData.pageTitleWords);
-
-            // The three email flags saved before the reset are restored after it.
-            projectData.noDuplicateDomains = tmpData.noDuplicateDomains;
-            projectData.emailToMatchUrlDomain = tmpData.emailToMatchUrlDomain;
-            projectData.noDuplicateUrlDomains = tmpData.noDuplicateUrlDomains;
-
             //1. validate all data and give error message if any data invalid
             //time should be in the format 24 hours : minute : seconds
             string timeValue = txtTime.Text;
@@ -2299,6 +2269,43 @@ namespace brilaTro
                 MessageBox.Show("Port Number has to be a number");
                 return;
             }
+            // A ticked last-modified filter needs a whole date, which is parsed further down.
+            DateTime modDate;
+            if (this.chkLastMod.Checked && !DateTime.TryParse(this.txtDate.Text, out modDate))
+            {
+                MessageBox.Show("Please Enter a Valid Date");
+                return;
+            }
+
+            // Snapshot of the email-filter qualifiers. After btnEmailFilter_Click they exist only
+            // in projectData, and InitProjectData would otherwise wipe them.
+            ProjectData tmpData = new ProjectData(); //this data is to hold the email filter selections
+            copyList(projectData.exceptMailServices, tmpData.exceptMailServices);
+            copyList(projectData.preferredWordsList, tmpData.preferredWordsList);
+            copyList(projectData.noInDomainWords, tmpData.noInDomainWords);
+            copyList(projectData.noInAddressWords, tmpData.noInAddressWords);
+            copyList(projectData.AddressMustWords, tmpData.AddressMustWords);
+            copyList(projectData.pageTitleWords, tmpData.pageTitleWords);
+
+            tmpData.noDuplicateDomains = projectData.noDuplicateDomains;
+            tmpData.emailToMatchUrlDomain = projectData.emailToMatchUrlDomain;
+            tmpData.noDuplicateUrlDomains = projectData.noDuplicateUrlDomains;
+            // Resets projectData before anything is written back, so every list below is appended
+            // to a fresh object instead of growing on each OK. The qualifiers saved above are then
+            // copied back, skipping index 0 as usual.
+            projectData.InitProjectData(); //refresh... clean then copy back
+            projectData.dataFolder = txtDataFolder.Text;
+            copyList(tmpData.exceptMailServices, projectData.exceptMailServices);
+            copyList(tmpData.preferredWordsList, projectData.preferredWordsList);
+            copyList(tmpData.noInDomainWords, projectData.noInDomainWords);
+            copyList(tmpData.noInAddressWords, projectData.noInAddressWords);
+            copyList(tmpData.AddressMustWords, projectData.AddressMustWords);
+            copyList(tmpData.pageTitleWords, projectData.pageTitleWords);
+
+            // The three email flags saved before the reset are restored after it.
+            projectData.noDuplicateDomains = tmpData.noDuplicateDomains;
+            projectData.emailToMatchUrlDomain = tmpData.emailToMatchUrlDomain;
+            projectData.noDuplicateUrlDomains = tmpData.noDuplicateUrlDomains;
 
             // Search-engine source: keywords and engines are appended to the freshly reset lists
             // with blank lines dropped, so "a\r\n\r\nb" adds a and b.
@@ -2397,14 +2404,14 @@ namespace brilaTro
 
             }
             else projectData.retreiveByDepthOff = false;
-            // This runs after the source block, so the offsite group's checkbox decides the final
-            // stayInFullURL and replaces the value taken from the site or URL-list group.
-            if (chkInUrlOff.Checked)
+            // This runs after the source block; the offsite group's checkbox decides stayInFullURL
+            // only while it is enabled, so the site or URL-list group's choice stands.
+            if (chkInUrlOff.Enabled && chkInUrlOff.Checked)
             {
                 projectData.stayInFullURL = true;
 
             }
-            else projectData.stayInFullURL = false;
+            else if (chkInUrlOff.Enabled) projectData.stayInFullURL = false;
             // The offsite limits are stored even while their group is disabled.
             projectData.retreivalDepthOff = (int)UpDownRetievalDepthOff.Value;
             projectData.exactNumPagesOff = (int)UpDownradExactPagesOff.Value;
@@ -2649,8 +2656,8 @@ namespace brilaTro
 
             //3. Conncetions TabPage (Max Thread time; Max Spidertime ; Agend, Name, Password)
 
-            projectData.maxSleepTime = (int)(this.UpDownMaxThreadTime.Value);
-            // Both time spinners are stored as their integer values.
+            projectData.maxSleepTime = (int)(this.UpDownMaxThreadTime.Value) * 1000;
+            // The idle limit is stored in milliseconds, the crawl time as its integer value.
             projectData.maxCrawlTime = (int)(this.UpDownMaxSpiderTime.Value);
             projectData.actAsAgent = this.cmbAgent.Text;
             // Basic authentication flag, stored in both directions.

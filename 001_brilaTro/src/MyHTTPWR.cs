@@ -283,6 +283,7 @@ namespace brilaTro
 
 			baseURI = baseURI.Trim();
 			rel = rel.Trim();
+			if (getAuthority(baseURI).Equals(baseURI + "/")) baseURI = baseURI + "/"; //a bare host is its own root
 			if (getRelPath(rel).Equals(""))
 			{
 				if (!getRelQuery(rel).Equals(""))
@@ -312,14 +313,13 @@ namespace brilaTro
 				if (getRelPath(rel).StartsWith("/"))
 				{
 					uri = merge(getAuthority(baseURI), rel);
-					// Dot segments are removed from the whole joined URI, scheme and host
-					// included.
+					// Dot segments are removed from the whole joined URI; the scheme and host stay.
 					uri = remove_dot_segments(uri);
 
 				}
 				else
 				{
-					uri = merge(getRelPath(baseURI), getRelPath(rel));
+					uri = merge(getRelPath(baseURI), rel.Split('?', '#')[0]);
 					uri = remove_dot_segments(uri);
 					string relQ = getRelQuery(rel);
 					if (!relQ.Equals(""))
@@ -395,8 +395,10 @@ namespace brilaTro
 						input.Insert(0, '/');
 					}
 
+					// The scheme and host stay: only a path segment after them is cut.
 					int ind = output.ToString().LastIndexOf('/');
-					output.Remove(ind, output.ToString().Length - ind);
+					if (ind > output.ToString().IndexOf("//") + 1)
+						output.Remove(ind, output.ToString().Length - ind);
 				}
 				else if (input.ToString().Equals(".") || input.ToString().Equals(".."))
 				{
@@ -603,7 +605,7 @@ namespace brilaTro
 			int i = baseURI.IndexOf('/', ind + 2);
 			if (i == -1)
 			{
-				return "";
+				return baseURI + "/"; //a bare host is its own root
 			}
 			string res = baseURI.Substring(0, i + 1);
 			return res;
@@ -630,9 +632,13 @@ namespace brilaTro
 			List<string> res = new List<string>();
 			for (int i = 0; i < rawLinks.Count; i++)
 			{
-				if (rawLinks[i].StartsWith("http://"))
+				if (rawLinks[i].StartsWith("http://") || rawLinks[i].StartsWith("https://"))
 				{
 					res.Add(rawLinks[i]);
+				}
+				else if (rawLinks[i].StartsWith("//")) //protocol-relative: the page's scheme
+				{
+					res.Add(baseUrl.Substring(0, baseUrl.IndexOf(':') + 1) + rawLinks[i]);
 				}
 				else
 				{
@@ -681,7 +687,7 @@ namespace brilaTro
 					int indEq2 = text.IndexOf('\'', index + att.Length + 1);
 					if (indEq2 != -1 && indEq2 == index + att.Length + 1)
 					{
-						indEq2 = text.IndexOf('"', index + att.Length + 2);
+						indEq2 = text.IndexOf('\'', index + att.Length + 2);
 						string res2 = text.Substring(index + att.Length + 2, indEq2 - index - att.Length - 2).Trim().ToLower();
 						return res2;
 					}
@@ -969,6 +975,7 @@ namespace brilaTro
 
 		internal void processWebPage()
 		{
+			System.Net.WebResponse wReponse = null;
 			try
 			{
 
@@ -1004,7 +1011,7 @@ namespace brilaTro
 				}
 
 				// Any network failure or error status throws here and skips all processing below.
-				System.Net.WebResponse wReponse = mySite.GetResponse();
+				wReponse = mySite.GetResponse();
 				Stream receiveStream = wReponse.GetResponseStream();
 				StreamReader rdr = new StreamReader(receiveStream);
 				string tText = rdr.ReadToEnd();
@@ -1083,8 +1090,8 @@ namespace brilaTro
 						this.trans = this.trans + emails;
 						for (int i = 0; i < alctualLinks.Count; i++)
 						{
-							// With noOffsiteLinks set, no link is added at all, whatever its host.
-							if (noOffsiteLinks != true)
+							// With noOffsiteLinks set, only links on the page's own host are added.
+							if (noOffsiteLinks != true || getAuthority(alctualLinks[i]).Equals(getAuthority(url)))
 							{
 								this.alinks.Add(alctualLinks[i]);
 							}
@@ -1138,6 +1145,11 @@ namespace brilaTro
 				Console.WriteLine("Process Web Page " + e.Message);
 				Console.WriteLine(e.StackTrace);
 				this.done = true;
+			}
+			finally
+			{
+				// The response goes back to the connection pool on every path.
+				if (wReponse != null) wReponse.Close();
 			}
 
 		}

@@ -49,8 +49,9 @@ namespace brilaTro
                     if (tokens != null && tokens.Length >= 2)
                     {
 
-                        int caseNum = int.Parse(tokens[tokens.Length - 1]);
-                        int posEnd = line.IndexOf(tokens[tokens.Length - 1]);
+                        int caseNum;
+                        if (!int.TryParse(tokens[tokens.Length - 1], out caseNum)) continue; //no number: not a heading
+                        int posEnd = line.LastIndexOf(tokens[tokens.Length - 1]);
 
                         String corresHead = line.Substring(0, posEnd);
                         corresHead = corresHead.Trim();
@@ -60,6 +61,7 @@ namespace brilaTro
                         lineCount++;
                     }
                 }
+                sr.Close();
             }
             catch (Exception ex)
             {

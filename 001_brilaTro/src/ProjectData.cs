@@ -637,18 +637,19 @@ public    string startUrl = "http://www.google.com/";
 		a.WriteLine("useBasicAuth:="+ useBasicAuth);
 
 		//3-11-2007: (Context Infrmation)
+		// The context texts keep one line each: their line breaks are written as tabs.
 		a.WriteLine("ContextEqualOn:="+ ContextEqualOn);
-		a.WriteLine("ContextInner:=" + ContextInner);
-    	a.WriteLine("ContextLeft:=" + ContextLeft);
-	    a.WriteLine("ContextRight:=" + ContextRight);
+		a.WriteLine("ContextInner:=" + ContextInner.Replace("\r", "").Replace("\n", "\t"));
+    	a.WriteLine("ContextLeft:=" + ContextLeft.Replace("\r", "").Replace("\n", "\t"));
+	    a.WriteLine("ContextRight:=" + ContextRight.Replace("\r", "").Replace("\n", "\t"));
 		a.WriteLine("ContextStartOn:="+ ContextStartOn);
-		a.WriteLine("ContextInnerSt:=" + ContextInnerSt);
-			a.WriteLine("ContextLeftSt:=" + ContextLeftSt);
-		    a.WriteLine("ContextRightSt:=" + ContextRightSt);
+		a.WriteLine("ContextInnerSt:=" + ContextInnerSt.Replace("\r", "").Replace("\n", "\t"));
+			a.WriteLine("ContextLeftSt:=" + ContextLeftSt.Replace("\r", "").Replace("\n", "\t"));
+		    a.WriteLine("ContextRightSt:=" + ContextRightSt.Replace("\r", "").Replace("\n", "\t"));
 		a.WriteLine("ContextContainsOn:="+ ContextContainsOn);
-		a.WriteLine("ContextInnerCo:=" + ContextInnerCo);
-			a.WriteLine("ContextLeftCo:=" + ContextLeftCo);
-		    a.WriteLine("ContextRightCo:=" + ContextRightCo);
+		a.WriteLine("ContextInnerCo:=" + ContextInnerCo.Replace("\r", "").Replace("\n", "\t"));
+			a.WriteLine("ContextLeftCo:=" + ContextLeftCo.Replace("\r", "").Replace("\n", "\t"));
+		    a.WriteLine("ContextRightCo:=" + ContextRightCo.Replace("\r", "").Replace("\n", "\t"));
 
 		//3-11-2007: Operation Mode Values
 		a.WriteLine("opModeNative:="+ opModeNative);
@@ -722,6 +723,7 @@ public    string startUrl = "http://www.google.com/";
     public void loadProject()
     {
 		string line = "";
+		StreamReader a = null;
 		try{
 			// Splitting "maxPagesPerSite:=30" gives ["maxPagesPerSite","30"]. Only ls[1] is used,
 			// so a value containing ":=" keeps just the text before its second ":=".
@@ -730,7 +732,7 @@ public    string startUrl = "http://www.google.com/";
 			int j=0;
 			char[] seps2 = {','};
 			//read the file
-			StreamReader a = new StreamReader(projectName);
+			a = new StreamReader(projectName);
 			string fileName = projectName;
 			InitProjectData();
 			projectName = fileName;
@@ -843,17 +845,17 @@ public    string startUrl = "http://www.google.com/";
 						case 62: useBasicAuth =  System.Convert.ToBoolean(ls[1]); break;
 
 						case 63: ContextEqualOn = System.Convert.ToBoolean(ls[1]); break;
-						case 64: ContextInner = (ls[1]); break;
-						case 65: ContextLeft = (ls[1]); break;
-						case 66: ContextRight = (ls[1]); break;
+						case 64: ContextInner = (ls[1]).Replace("\t", "\r\n"); break;
+						case 65: ContextLeft = (ls[1]).Replace("\t", "\r\n"); break;
+						case 66: ContextRight = (ls[1]).Replace("\t", "\r\n"); break;
 						case 67: ContextStartOn = System.Convert.ToBoolean(ls[1]); break;
-						case 68: ContextInnerSt = (ls[1]); break;
-						case 69: ContextLeftSt = (ls[1]); break;
-						case 70: ContextRightSt = (ls[1]); break;
+						case 68: ContextInnerSt = (ls[1]).Replace("\t", "\r\n"); break;
+						case 69: ContextLeftSt = (ls[1]).Replace("\t", "\r\n"); break;
+						case 70: ContextRightSt = (ls[1]).Replace("\t", "\r\n"); break;
 						case 71: ContextContainsOn = System.Convert.ToBoolean(ls[1]); break;
-						case 72: ContextInnerCo = (ls[1]); break;
-						case 73: ContextLeftCo = (ls[1]); break;
-						case 74: ContextRightCo = (ls[1]); break;
+						case 72: ContextInnerCo = (ls[1]).Replace("\t", "\r\n"); break;
+						case 73: ContextLeftCo = (ls[1]).Replace("\t", "\r\n"); break;
+						case 74: ContextRightCo = (ls[1]).Replace("\t", "\r\n"); break;
 
 						case 75: opModeNative = System.Convert.ToBoolean(ls[1]); break;
 						case 76: opModeStructured = System.Convert.ToBoolean(ls[1]); break;
@@ -920,7 +922,7 @@ public    string startUrl = "http://www.google.com/";
     		}
 			a.Close();
 		}catch(Exception excep){
-		
+			if (a != null) a.Close();
 			// Shows the line being read when the error occurred, which identifies the setting that
 			// failed to convert.
 			MessageBox.Show(line + "ProjectFile corrupted : " + excep.Message);

@@ -28,6 +28,7 @@ namespace brilaTro
                         AddressIndicator.Add(line);
                     }
                 }
+                sr.Close();
             }
             catch (Exception ex)
             {
@@ -81,6 +82,8 @@ namespace brilaTro
             String lineT = word.Trim();
             lineT = lineT.ToLower();
             if (DictionaryName.Equals("Starter") && Starter.Contains(lineT))
+                return (word);
+            if (DictionaryName.Equals("AddressIndicator") && AddressIndicator.Contains(lineT))
                 return (word);
             return "";
         }
@@ -137,7 +140,7 @@ namespace brilaTro
                         if (tokens2[i].Equals(tokens1[j]))
                             maxMatch += (tokens2[i] + " ");
             }
-            else if (tokens2.Length > tokens1.Length)
+            else
             {
                 for (int i = 0; i < tokens1.Length; i++)
                     for (int j = 0; j < tokens2.Length; j++)
@@ -162,7 +165,7 @@ namespace brilaTro
                 if (!("".Equals(array1[i])))
                 {
                     char c = array1[i].ToCharArray()[0];
-                    if (!(Char.IsLower(c)))
+                    if (!(Char.IsUpper(c)))
                         return false;
                 }
             }

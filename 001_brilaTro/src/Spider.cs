@@ -655,6 +655,7 @@ namespace brilaTro
             }
             catch (WebException wex)
             {
+                sw.Close();
                 MessageBox.Show(wex.Message);
             }
             return overU;
@@ -678,7 +679,7 @@ namespace brilaTro
             string nextPage = "";
             try
             {
-                while (curPage < numPages)
+                while (curPage < numPages && !searchURL.Equals("")) //a page without a Next link ends the search
                 {
                     webpage = getWebPage(searchURL);
                     HtmText hpt = new HtmText(webpage);
@@ -696,6 +697,7 @@ namespace brilaTro
                         sw.WriteLine(i + ".." + toks[i].tokenName + "  text=" + toks[i].tokenText);
                     }
                     urls = hpt.getFilteredSELinks("Bing");
+                    nextPage = "";
                     List<String> nextLinks = hpt.getLinkFollowedByStringSR("Next");//returns next essearch'/search?q=as would on google
                     for (int i = 0; i < nextLinks.Count; i++)//only one really
                     {
@@ -723,6 +725,7 @@ namespace brilaTro
             }
             catch (WebException wex)
             {
+                sw.Close();
                 MessageBox.Show(wex.Message);
             }
             return overU;
@@ -745,7 +748,7 @@ namespace brilaTro
             string nextPage = "";
             try
             {
-                while (curPage < numPages)
+                while (curPage < numPages && !searchURL.Equals("")) //a page without a Next link ends the search
                 {
                     webpage = getWebPage(searchURL);
                     HtmText hpt = new HtmText(webpage);
@@ -763,6 +766,7 @@ namespace brilaTro
                         sw.WriteLine(i + ".." + toks[i].tokenName + "  text=" + toks[i].tokenText);
                     }
                     urls = hpt.getFilteredSELinks("Yahoo");
+                    nextPage = "";
                     List<String> nextLinks = hpt.getLinkFollowedByStartStringSR("Next");//returns next essearch'/search?q=as would on google
                     for (int i = 0; i < nextLinks.Count; i++)//only one really -careful:looks back
                     {
@@ -799,6 +803,7 @@ namespace brilaTro
             }
             catch (WebException wex)
             {
+                sw.Close();
                 throw wex;
             }
             return overU;
@@ -820,7 +825,7 @@ namespace brilaTro
             string nextPage = "";
             try
             {
-                while (curPage < numPages)
+                while (curPage < numPages && !searchURL.Equals("")) //a page without a Next link ends the search
                 {
                     webpage = getWebPage(searchURL);
                     HtmText hpt = new HtmText(webpage);
@@ -838,6 +843,7 @@ namespace brilaTro
                         sw.WriteLine(i + ".." + toks[i].tokenName + "  text=" + toks[i].tokenText);
                     }
                     urls = hpt.getFilteredSELinks("Ask");
+                    nextPage = "";
                     List<String> nextLinks = hpt.getLinkFollowedByStartStringSR("Next");//returns next essearch'/search?q=as would on google
                     for (int i = 0; i < nextLinks.Count; i++)//only one really -careful:looks back
                     {
@@ -873,6 +879,7 @@ namespace brilaTro
             }
             catch (WebException wex)
             {
+                sw.Close();
                 throw wex;
             }
             return overU;
@@ -1214,15 +1221,19 @@ namespace brilaTro
             ///remove emails if they are not in the domain of the page URL
             if (projectData.noInDomainWords.Count > 1)
             {
-                // With one word configured, keeps addresses whose domain does not contain it; the
-                // domain is lower-cased by getEmailDomain and the word here, so case is ignored.
+                // Keeps addresses whose domain contains none of the words; the domain is
+                // lower-cased by getEmailDomain and the word here, so case is ignored.
                 for (int i = 0; i < emailOnlyVec.Count; i++)
                 {
                     for (int k = 1; k < projectData.noInDomainWords.Count; k++)
                     {
-                        if (getEmailDomain(emailOnlyVec[i]).IndexOf(projectData.noInDomainWords[k].Trim().ToLower()) == -1)//case incensitive For yahoo.com as well as yahoo.COM
+                        if (getEmailDomain(emailOnlyVec[i]).IndexOf(projectData.noInDomainWords[k].Trim().ToLower()) != -1)//case incensitive For yahoo.com as well as yahoo.COM
                         {
-                            gD.Add(emailOnlyVec[i]);
+                            break;//holds an excluded word
+                        }
+                        if (k == projectData.noInDomainWords.Count - 1)
+                        {
+                            gD.Add(emailOnlyVec[i]);//lacks every word
                         }
                     }
                 }
@@ -1236,15 +1247,19 @@ namespace brilaTro
             ///remove if exluded words are not in the wholeaddress
             if (projectData.noInAddressWords.Count > 1)
             {
-                // With one word configured, keeps addresses that do not contain it anywhere; only
-                // the word is lower-cased here.
+                // Keeps addresses that contain none of the words anywhere; only the word is
+                // lower-cased here.
                 for (int i = 0; i < emailOnlyVec.Count; i++)
                 {
                     for (int k = 1; k < projectData.noInAddressWords.Count; k++)
                     {
-                        if (emailOnlyVec[i].IndexOf(projectData.noInAddressWords[k].Trim().ToLower()) == -1)
+                        if (emailOnlyVec[i].IndexOf(projectData.noInAddressWords[k].Trim().ToLower()) != -1)
                         {
-                            gD.Add(emailOnlyVec[i]);
+                            break;//holds an excluded word
+                        }
+                        if (k == projectData.noInAddressWords.Count - 1)
+                        {
+                            gD.Add(emailOnlyVec[i]);//lacks every word
                         }
                     }
                 }
@@ -1998,9 +2013,8 @@ namespace brilaTro
                     sessionData temp = new sessionData();
                     // Polls the workers until all report done. A pass stops at the first
                     // unfinished worker and starts again from worker 0; finished workers before it
-                    // are recorded once, guarded by the visited set, while the link step after
-                    // that guard runs on every pass, with nextQ.Contains keeping repeats out of
-                    // nextQ.
+                    // are recorded once, guarded by the visited set, and their links are filtered
+                    // once, since the link step empties them.
                     do
                     {
                         // On the time limit the running threads are aborted and polling ends;
@@ -2150,9 +2164,9 @@ namespace brilaTro
                                     int per = (int)((ctg * 100.0) / startScheduleSize);
                                     if (gui)
                                         form.progressBar.Invoke(new setSesProgress(form.setProgress), new object[] { per });
-                                    // Adds the whole visited-set size each time a result is
-                                    // recorded, and the running total is shown on the form.
-                                    numPagesTotal += visitedUrls.Count;
+                                    // Adds one for each result recorded, and the running total
+                                    // is shown on the form.
+                                    numPagesTotal++;
                                     if (gui)
                                         form.lblURLsProcessed.Invoke(new setURLs(form.setURLs), new object[] { numPagesTotal });
                                     if (gui)
@@ -2260,6 +2274,7 @@ namespace brilaTro
                                         }
                                     }
                                 }
+                                tsw[i].alinks.Clear();//filtered once, not again on the next pass
                                 // Reached only for a finished worker; an unfinished worker later
                                 // in the same pass sets it back to false.
                                 qDone = true;//default is true
@@ -2639,6 +2654,7 @@ namespace brilaTro
                                         }
                                     }
                                 }
+                                tsw[i].alinks.Clear();//filtered once, not again on the next pass
                                 qDone = true;//default is true
                             }
                         }

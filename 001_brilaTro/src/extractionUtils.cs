@@ -52,6 +52,7 @@ namespace brilaTro
                     else if (ind == 6 && !Departments.Contains(line))
                         Departments.Add(line);
                 }
+                r.Close();
                 Console.WriteLine("Done Reading Standard Contact words!!!");
             }
             catch (Exception e) {
@@ -64,6 +65,7 @@ namespace brilaTro
             bool folderCreated = false;
             List<string> titles = new List<string>();
             string prevTok = "";
+            Directory.CreateDirectory(imgFolder);
             StreamWriter w = new StreamWriter(imgFolder + "/title.txt");
             for (int i = 0; i < toks.Count; i++) {
                 Token t = toks[i];
@@ -78,9 +80,8 @@ namespace brilaTro
 
                         string fileNm = utils.getFileNameFmSrc(src);
                         w.Write(fileNm + "\t\t");
-                        UriBuilder url = new UriBuilder("http", orig.Host);
-                        url.Path = src;
-                        utils.downLoadFile(url.Uri.AbsoluteUri, imgFolder + "/" + fileNm);
+                        Uri url = new Uri(orig, src);
+                        utils.downLoadFile(url.AbsoluteUri, imgFolder + "/" + fileNm);
                     }
                 }
                 if (prevTok.Equals("strong") && t.tokenType == TokenType.TextToken) {

@@ -6,7 +6,7 @@ namespace brilaTro
     public class utils
     {
         public static string getFileNameFmSrc(string src) {
-            int ind = src.LastIndexOf('/');
+            int ind = src.LastIndexOfAny(new char[] { '/', '\\' });
             if (ind != -1) {
                 string fileNm = src.Substring(ind + 1, src.Length - ind - 1);
                 return fileNm;
@@ -46,7 +46,7 @@ namespace brilaTro
 
         public static void downLoadFile(string uri, string filePath) {            
             try {
-                System.IO.FileStream str = new System.IO.FileStream(filePath, System.IO.FileMode.OpenOrCreate);
+                System.IO.FileStream str = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
                 System.IO.BinaryWriter w = new System.IO.BinaryWriter(str);
 
                 System.Net.WebClient wb = new System.Net.WebClient();

@@ -161,12 +161,12 @@ namespace brilaTro
 
         internal void showPattern(System.IO.StreamWriter fo)
         {
-            Console.WriteLine("directions:" + Convert.ToString(directions));
-            Console.WriteLine("isStreetAbs:" + Convert.ToString(isStreetAbs));
-            Console.WriteLine("isUnitAbs:" + Convert.ToString(isUnitAbs));
-            Console.WriteLine("isNumericPlus:" + Convert.ToString(isNumericPlus));
-            Console.WriteLine("isAlpha:" + Convert.ToString(isAlpha));
-            Console.WriteLine("StartsCap:" + Convert.ToString(StartsCap));
+            fo.WriteLine("directions:" + Convert.ToString(directions));
+            fo.WriteLine("isStreetAbs:" + Convert.ToString(isStreetAbs));
+            fo.WriteLine("isUnitAbs:" + Convert.ToString(isUnitAbs));
+            fo.WriteLine("isNumericPlus:" + Convert.ToString(isNumericPlus));
+            fo.WriteLine("isAlpha:" + Convert.ToString(isAlpha));
+            fo.WriteLine("StartsCap:" + Convert.ToString(StartsCap));
         }
 
         /// <summary>

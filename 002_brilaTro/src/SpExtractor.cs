@@ -148,10 +148,8 @@ namespace brilaTro
             String result = "CSV:";
             try
             {
-                // Scanning always starts at token 496, so everything before it is skipped; if the
-                // list has 496 tokens or fewer, the loop never runs and only an empty file is
-                // written.
-                Int32 i = 496;
+                // Scanning starts at the first table tag, so text before the table is no row.
+                Int32 i = Math.Max(0, toks.FindIndex(t => t.tokenName.ToLower().Equals("table")));
                 // This overwrites the file at filePath, unlike printTokens, which appends to it.
                 StreamWriter tableF = new StreamWriter(@filePath);
                 Int32 start = i;
@@ -340,6 +338,11 @@ namespace brilaTro
                     }//end of if text
                     i++;
                 }//end of while
+                if (!row.Equals("")) //the last row or record has no following tr or anchor
+                {
+                    tableF.WriteLine(row);
+                    result += row;
+                }
 
                 tableF.Flush();
                 tableF.Close();
@@ -376,8 +379,8 @@ namespace brilaTro
                 String text;
                 if (tableRowCount == 0)
                 {
-                    // The header is not written out here; it is only flushed by the first anchor
-                    // that follows an h2, since only that branch writes row.
+                    // The header is not written out here; it is flushed by the first anchor
+                    // that follows an h2, or at the end of the scan.
                     row = "Description" + delim + "Make" + delim + "Color" + delim + "ListPrice" + delim + "OurPrice" + delim + "Savings";
                     tableRowCount = 1;
                 }
@@ -457,6 +460,11 @@ namespace brilaTro
                     }//end of if text
                     i++;
                 }//end of while
+                if (!row.Equals("")) //the last row or record has no following tr or anchor
+                {
+                    tableF.WriteLine(row);
+                    result += row;
+                }
 
                 tableF.Flush();
                 tableF.Close();

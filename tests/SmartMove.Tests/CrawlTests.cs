@@ -49,7 +49,7 @@ namespace SmartMove.Tests
             using (PageServer server = new PageServer(Site))
             {
                 FormMain form = TestEnv.NewForm();
-                TestEnv.Crawl(form, p => { p.startUrl = server.Url; p._chkMeta = true; p.noInAddressWords.Add("service"); });
+                TestEnv.Crawl(form, p => { p.startUrl = server.Url; p._chkMeta = true; p.noInAddressWords.Add("service"); p.noInAddressWords.Add("sales"); });
                 List<string> ex = TestEnv.Rows(form.extractionData);
                 Assert.Contains("Url|" + server.Url + "contact.html", ex);
                 Assert.Contains("Fax|217-555-0143", ex);
@@ -86,7 +86,7 @@ namespace SmartMove.Tests
         [Fact]
         public void ParserModeFillsTableDataGridAndExportsIt()
         {
-            string page = "<html><body>" + string.Concat(Enumerable.Repeat("<br>", 500)) + "<table><tr><th>Name</th><th>Phone</th></tr><tr><td>Acme</td><td>217-555-0142</td></tr></table></body></html>";
+            string page = "<html><body><h1>Price list</h1><table><tr><th>Name</th><th>Phone</th></tr><tr><td>Acme</td><td>217-555-0142</td></tr></table></body></html>";
             using (PageServer server = new PageServer(new Dictionary<string, string> { { "/", page } }))
             {
                 FormMain form = TestEnv.NewForm();
@@ -98,6 +98,18 @@ namespace SmartMove.Tests
                 Assert.Contains("<Name> Acme </Name>", File.ReadAllText(xml));
                 TestEnv.Close(form);
             }
+        }
+
+        [Fact]
+        public void ParserRecordFunctionsWriteTheLastRecord()
+        {
+            string file = Path.Combine(TestEnv.NewFolder(), "records.txt");
+            HtmText listings = new HtmText("<p>Featured Items</p><table><tr><td>1</td><td>2</td><td>Drill</td><td>$20</td></tr></table><table><tr><td>1</td><td>2</td><td>Saw</td><td>$15</td></tr></table><p>Picture size:</p>");
+            Assert.Contains("Saw^^~$15", SpExtractor.Extract(listings.getTokenList(), listings.convertToTextBB(), 6, file));
+            Assert.Contains("Saw^^~$15", File.ReadAllText(file));
+            HtmText records = new HtmText("<p>End of intro</p><h2><a href=\"/1\">Drill</a></h2><span class=\"itemcolor\">Red</span><h2><a href=\"/2\">Saw</a></h2><span class=\"itemcolor\">Blue</span><p>Pages: 1</p>");
+            Assert.Contains("Saw^^~Blue^^~", SpExtractor.Extract(records.getTokenList(), records.convertToTextBB(), 5, file));
+            Assert.Contains("Saw^^~Blue^^~", File.ReadAllText(file));
         }
 
         [Fact]

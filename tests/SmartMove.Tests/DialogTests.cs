@@ -22,19 +22,45 @@ namespace SmartMove.Tests
             pd.retreivalDepth = 3;
             pd.pageMustWords.Add("plumber");
             pd.dataFolder = folder;
-            NewProject(form, f => TestEnv.Call(f, "dlgBtnOK_Click", f, EventArgs.Empty));
+            pd.maxSleepTime = 30000;
+            NewProject(form, f =>
+            {
+                TestEnv.Get<CheckBox>(f, "chkInUrl").Checked = true;
+                TestEnv.Call(f, "dlgBtnOK_Click", f, EventArgs.Empty);
+            });
             Assert.Equal(ProjectData.sourceType.URL, pd._sourceType);
             Assert.Equal("http://127.0.0.1:9/start.html", pd.startUrl);
             Assert.Equal(3, pd.retreivalDepth);
             Assert.Equal(new[] { "st", "plumber" }, pd.pageMustWords.ToArray());
             Assert.Equal(folder, pd.dataFolder);
+            Assert.Equal(30000, pd.maxSleepTime);
+            Assert.True(pd.stayInFullURL);
 
+            // OK refused for a bad time, then for a ticked date left empty, then Cancel
+            int step = 0;
             NewProject(form, f =>
             {
-                TestEnv.Get<TextBox>(f, "txtStartURL").Text = "http://127.0.0.1:9/other.html";
-                TestEnv.Call(f, "dlgBtnCancel_Click", f, EventArgs.Empty);
+                if (!(f is MyDlg))
+                    f.Close();
+                else if (step++ == 0)
+                {
+                    TestEnv.Get<TextBox>(f, "txtStartURL").Text = "http://127.0.0.1:9/other.html";
+                    TestEnv.Get<MaskedTextBox>(f, "txtTime").Text = "25:00:00";
+                    TestEnv.Call(f, "dlgBtnOK_Click", f, EventArgs.Empty);
+                }
+                else if (step == 2)
+                {
+                    TestEnv.Get<MaskedTextBox>(f, "txtTime").Text = "10:00:00";
+                    TestEnv.Get<CheckBox>(f, "chkLastMod").Checked = true;
+                    TestEnv.Get<MaskedTextBox>(f, "txtDate").Text = "";
+                    TestEnv.Call(f, "dlgBtnOK_Click", f, EventArgs.Empty);
+                }
+                else
+                    TestEnv.Call(f, "dlgBtnCancel_Click", f, EventArgs.Empty);
             });
+            Assert.Equal(3, step);
             Assert.Equal("http://127.0.0.1:9/start.html", pd.startUrl);
+            Assert.Equal(new[] { "st", "plumber" }, pd.pageMustWords.ToArray());
             TestEnv.Close(form);
         }
 

@@ -25,13 +25,15 @@ namespace SmartMove.Tests
             pd.retreivalDepth = 4;
             pd.pageMustWords.Add("plumber");
             pd._chkMeta = true;
+            pd.ContextInnerSt = "contact\r\nabout";
             Menu(form, "saveToolStripMenuItem_Click", path);
             TestEnv.Close(form);
 
             form = TestEnv.NewForm();
             ToolStripMenuItem recent = TestEnv.Get<ToolStripMenuItem>(form, "recentProjectsToolStripMenuItem");
-            recent.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == path + ".wrj").PerformClick();
+            Assert.Empty(TestEnv.Answering(() => recent.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == path + ".wrj").PerformClick(), f => f.Close()));
             pd = TestEnv.Get<ProjectData>(form, "defProjectData");
+            Assert.Equal("contact\r\nabout", pd.ContextInnerSt);
             Assert.Equal(path + ".wrj", pd.projectName);
             Assert.Equal("http://127.0.0.1:9/shop.html", pd.startUrl);
             Assert.Equal(4, pd.retreivalDepth);

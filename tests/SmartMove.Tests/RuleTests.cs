@@ -33,20 +33,30 @@ namespace SmartMove.Tests
         {
             using (PageServer server = new PageServer(new Dictionary<string, string>
             {
-                { "/", "<html><head><title>Acme</title></head><body><p>Mail: info@acme-tools.com</p><p>Phone: <b>217-555-0150</b></p><a href=\"contact.html\">Contact us</a> <a href=\"/jobs.html\">Jobs</a></body></html>" },
+                { "/", "<html><head><title>Acme</title></head><body><p>Mail: info@acme-tools.com, sales@acme-tools.com</p><p>Phone: <b>217-555-0150</b></p><a href=\"contact.html\">Contact us</a> <a href=\"/jobs.html\">Jobs</a></body></html>" },
                 { "/closed.html", "<html><head><meta name=\"robots\" content=\"noindex,nofollow\"></head><body><p>Mail: info@acme-tools.com</p><a href=\"contact.html\">Contact us</a></body></html>" },
+                { "/quoted.html", "<html><head><meta name='robots' content='noindex,nofollow'></head><body><a href='contact.html'>Contact us</a></body></html>" },
+                { "/links.html", "<a href=\"team/contact.html?x=1\">Contact team</a> <a href=\"../up.html\">Contact up</a> <a href=\"https://127.0.0.1/contact.html\">Contact secure</a> <a href=\"//127.0.0.1/desk.html\">Contact desk</a>" },
             }))
             {
                 myHTTPWR page = Fetch(server.Url);
                 Assert.True(page.doneOK);
-                Assert.Contains("E-Mail^^~info@acme-tools.com^^~", page.trans);
+                Assert.Contains("E-Mail^^~info@acme-tools.com^^~E-Mail^^~sales@acme-tools.com^^~", page.trans);
                 Assert.Contains("Phone^^~217-555-0150^^~", page.trans);
                 Assert.Equal(new List<string> { server.Url + "contact.html" }, page.alinks);
                 Assert.Equal("Acme", page.pageTitle);
 
-                myHTTPWR closed = Fetch(server.Url + "closed.html");
-                Assert.Null(closed.trans);
-                Assert.Empty(closed.alinks);
+                // a start URL without the slash after the host is the site's root
+                Assert.Equal(new List<string> { server.Url + "contact.html" }, Fetch(server.Url.TrimEnd('/')).alinks);
+                Assert.Equal(new List<string> { server.Url + "team/contact.html?x=1", server.Url + "up.html", "https://127.0.0.1/contact.html", "http://127.0.0.1/desk.html" }, Fetch(server.Url + "links.html").alinks);
+
+                foreach (string closedPage in new[] { "closed.html", "quoted.html" })
+                {
+                    myHTTPWR closed = Fetch(server.Url + closedPage);
+                    Assert.True(closed.doneOK);
+                    Assert.Null(closed.trans);
+                    Assert.Empty(closed.alinks);
+                }
             }
         }
 
@@ -55,6 +65,9 @@ namespace SmartMove.Tests
         {
             HtmText htm = new HtmText("<html><head><title>T</title><script>var a = 'x@y.com';</script></head><body><p>Tel: <b>217-555-0150</b> &amp; more</p><div>12 Main St<br>Springfield</div><!-- hidden --></body></html>");
             Assert.Equal("Tel: 217-555-0150 & more\r\n12 Main St\r\nSpringfield", htm.convertToTextBB());
+            // text before the first tag, and text with no tag at all
+            Assert.Equal("Welcome\r\nTel: 217-555-0150", new HtmText("\nWelcome<p>Tel: 217-555-0150</p>").convertToTextBB());
+            Assert.Equal("Tel: 217-555-0150", new HtmText("Tel: 217-555-0150").convertToTextBB());
         }
 
         static ContactRule Rules(string rule)

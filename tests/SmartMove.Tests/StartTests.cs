@@ -12,7 +12,12 @@ namespace SmartMove.Tests
         [Fact]
         public void FirstStartStoresTrialKeyAndShowsMainWindow()
         {
+            // a first run: the program's folder under ApplicationData does not exist yet
+            string domains = Path.Combine(TestEnv.Root, "validDomains.txt");
+            File.Copy(Path.Combine(TestEnv.IxviDor, "validDomains.txt"), domains, true);
+            Directory.Delete(TestEnv.IxviDor, true);
             FormMain form = TestEnv.NewForm();
+            File.Copy(domains, Path.Combine(TestEnv.IxviDor, "validDomains.txt"));
             Assert.False(form.IsDisposed);
             Assert.True(File.Exists(Path.Combine(TestEnv.IxviDor, "gurtu.abc")));
             MenuStrip menu = form.Controls.OfType<MenuStrip>().Single();

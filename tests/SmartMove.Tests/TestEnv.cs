@@ -50,7 +50,8 @@ namespace SmartMove.Tests
         {
             if (last != null)
                 Close(last);
-            File.Delete(Path.Combine(IxviDor, "gurtu.abc"));
+            if (Directory.Exists(IxviDor))
+                File.Delete(Path.Combine(IxviDor, "gurtu.abc"));
             Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\ixviDor\SmartMove", false);
             FormMain form = last = new FormMain();
             form.Show();
