@@ -23,6 +23,7 @@ namespace SmartMove.Tests
             pd.pageMustWords.Add("plumber");
             pd.dataFolder = folder;
             pd.maxSleepTime = 30000;
+            pd.stayInFullURL = false;
             NewProject(form, f =>
             {
                 TestEnv.Get<CheckBox>(f, "chkInUrl").Checked = true;
