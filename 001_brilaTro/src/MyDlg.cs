@@ -1915,9 +1915,10 @@ namespace brilaTro
             if (pd.lastPageMod.Year != 2004 || pd.lastPageMod.Month != 1 || pd.lastPageMod.Day != 1)
             {
                 // 1 January 2004 is the stored value meaning no date filter. Any other date fills
-                // txtDate in the current culture's short date format and checks the box. The time
-                // of day is not restored, so txtTime keeps its default.
-                this.txtDate.Text = pd.lastPageMod.ToShortDateString();
+                // txtDate in the current culture's short date order, with the two-digit day and
+                // month and four-digit year that its mask holds, and checks the box. The time of
+                // day is not restored, so txtTime keeps its default.
+                this.txtDate.Text = pd.lastPageMod.ToString(System.Text.RegularExpressions.Regex.Replace(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, "d+|M+|y+", m => m.Value[0] == 'y' ? "yyyy" : new string(m.Value[0], 2)));
                 this.chkLastMod.Checked = true;
             }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using brilaTro;
 using Xunit;
@@ -62,6 +64,28 @@ namespace SmartMove.Tests
             Assert.Equal(3, step);
             Assert.Equal("http://127.0.0.1:9/start.html", pd.startUrl);
             Assert.Equal(new[] { "st", "plumber" }, pd.pageMustWords.ToArray());
+
+            // a saved date fills the date box's 00/00/0000 mask in a culture that pads no digits
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            pd.lastPageMod = new DateTime(2010, 3, 5);
+            try
+            {
+                NewProject(form, f =>
+                {
+                    if (f is MyDlg)
+                        TestEnv.Get<MaskedTextBox>(f, "txtTime").Text = "10:00:00";
+                    if (f is MyDlg)
+                        TestEnv.Call(f, "dlgBtnOK_Click", f, EventArgs.Empty);
+                    if (f.Visible)
+                        f.Close();
+                });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new DateTime(2010, 3, 5, 10, 0, 0), pd.lastPageMod);
             TestEnv.Close(form);
         }
 
