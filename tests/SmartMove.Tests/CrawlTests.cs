@@ -204,5 +204,23 @@ namespace SmartMove.Tests
                 TestEnv.Close(form);
             }
         }
+
+        [Fact]
+        public void ExitAfterStopQOnProjectNeverSavedCloses()
+        {
+            using (PageServer server = new PageServer(Chain))
+            {
+                FormMain form = StartSlowCrawl(server);
+                TestEnv.Answering(() =>
+                {
+                    TestEnv.Call(form, "onlyOldLinksToolStripMenuItem_Click", form, EventArgs.Empty);
+                    TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
+                }, f => f.Close());
+                Assert.NotEmpty(TestEnv.Get<List<string>>(form, "curProjLinks"));
+                form.Close();
+                Assert.True(form.IsDisposed);
+                TestEnv.Close(form);
+            }
+        }
     }
 }
