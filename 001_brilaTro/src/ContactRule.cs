@@ -457,7 +457,7 @@ namespace brilaTro
 								else
 								{
 									String src = @"((\w+)((\.com)|(\.co\.in)|(\.org)|(\.edu)|(\.net))+)";
-									Regex rgx = new Regex(src);
+									Regex rgx = new Regex(src, RegexOptions.IgnoreCase);
 									MatchCollection matches = rgx.Matches(line);
 									this.trialURL = matches[0].Groups[0].Value;
 									exName = this.trialURL;
