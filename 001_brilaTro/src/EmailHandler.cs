@@ -53,6 +53,13 @@ namespace brilaTro
             }
         }
 
+        // Each further address found on a line becomes an E-Mail pair of its own.
+        private static void appendEmail(StringBuilder sb, string email)
+        {
+            if (sb.Length > 0) sb.Append("^^~E-Mail^^~");
+            sb.Append(email);
+        }
+
         internal string getEmail(string line, System.IO.StreamWriter fo)
         {
             line = rgx.Replace(line, " ");
@@ -65,7 +72,7 @@ namespace brilaTro
                 Match m4 = matches4[i];
                 GroupCollection groups4 = m4.Groups;
                 String grp4_0 = m4.Groups[0].Value;
-                sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_0); //each further address is a pair of its own
+                appendEmail(sb, grp4_0);
                 flag = true;
             }
             if (!flag)
@@ -75,7 +82,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4_0 = m4.Groups[0].Value;
-                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_0);
+                    appendEmail(sb, grp4_0);
                     flag = true;
                 }
             }
@@ -86,7 +93,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4_2_3 = (m4.Groups[2].Value + "@" + m4.Groups[3].Value + ".com");
-                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_2_3);
+                    appendEmail(sb, grp4_2_3);
                     flag = true;
                 }
             }
@@ -98,7 +105,7 @@ namespace brilaTro
                     Match m4 = matches4[i];
                     GroupCollection groups4 = m4.Groups;
                     String g = m4.Groups[0].Value;
-                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + g);
+                    appendEmail(sb, g);
                     flag = true;
                 }
             }
@@ -109,7 +116,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4_2_3 = (m4.Groups[2].Value + "@" + m4.Groups[3].Value + ".org");
-                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4_2_3);
+                    appendEmail(sb, grp4_2_3);
                     flag = true;
                 }
             }
@@ -121,7 +128,7 @@ namespace brilaTro
                     Match m4 = matches4[i];
                     GroupCollection groups4 = m4.Groups;
                     string grp4 = m4.Groups[1].Value + "@" + m4.Groups[2].Value;
-                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4);
+                    appendEmail(sb, grp4);
                     flag = true;
                 }
             }
@@ -132,7 +139,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4 = (m4.Groups[1].Value + "@" + m4.Groups[2].Value);
-                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4);
+                    appendEmail(sb, grp4);
                     flag = true;
                 }
             }
@@ -143,7 +150,7 @@ namespace brilaTro
                 {
                     Match m4 = matches4[i];
                     string grp4 = (m4.Groups[1].Value + "@" + m4.Groups[2].Value + ".com");
-                    sb.Append((i > 0 ? "^^~E-Mail^^~" : "") + grp4);
+                    appendEmail(sb, grp4);
                     flag = true;
                 }
             }

@@ -169,17 +169,13 @@ namespace brilaTro
 			{
 				if (i!=-1)
 				{
-					string lastWord=(components[i]);
 					// Appends rather than replaces, so earlier AddressLine text stays; each word
 					// is added with its periods and a trailing space.
 					for (int pIdx=0;pIdx<=i;pIdx++)
 						po.AddressLine+=(components[pIdx]+ " ");
-					// Each matched word is looked for after the one before it, so idx ends just
-					// after the last matched word. Example: for '12 Main St, Springfield' with all
-					// three words matching, idx is 10 and bal is ', Springfield'.
-					int idx=0;
-					for (int pIdx=0;pIdx<=i;pIdx++)
-						idx=example.IndexOf(components[pIdx],idx)+components[pIdx].Length;
+					// Example: for '12 Main St, Springfield' with all three words matching, idx is
+					// 10 and bal is ', Springfield'.
+					int idx=afterWords(example,components,i);
 					
 					// When the matched words run to the end of the text, bal keeps whatever the
 					// caller passed in.
@@ -197,6 +193,19 @@ namespace brilaTro
 			
 			return retVal;
 		}
+
+		/// <summary>
+		/// The index just after components[0] to components[last] in example, each word looked for
+		/// after the one before it, so a word that also occurs earlier in the text is not taken
+		/// there.
+		/// </summary>
+		private static int afterWords(string example, string[] components, int last)
+		{
+			int idx=0;
+			for (int pIdx=0;pIdx<=last;pIdx++)
+				idx=example.IndexOf(components[pIdx],idx)+components[pIdx].Length;
+			return idx;
+		}
 		
 		// get up to city match. if no city match then return empty.
 		internal string getUptoCity(string line, ContactRule ut)
@@ -209,6 +218,9 @@ namespace brilaTro
 			// Split without RemoveEmptyEntries, so doubled spaces leave empty tokens in the
 			// windows.
 			string[] tokens=line.Split(splitArr);
+			// Names are looked up padded with spaces, so only whole words match; an index in the
+			// padded line is the same place in line.
+			string spacedLine=" "+line+" ";
 			string earlierPart="";
 			
 			bool cityFound=false;
@@ -238,7 +250,7 @@ namespace brilaTro
 					{
 						// prevIdx moves past each hit, so a repeated name is located at its next
 						// occurrence and not the first.
-						currIndex=(" "+line+" ").IndexOf(" "+cityStr+" ",prevIdx);
+						currIndex=spacedLine.IndexOf(" "+cityStr+" ",prevIdx);
 						prevIdx=currIndex+1;
 						if (i+1<tokens.Length)
 						{
@@ -282,7 +294,7 @@ namespace brilaTro
 					int chkLen=chk.Length;
 					if (ut.cities.contains(cityStr))
 					{
-						currIndex=(" "+line+" ").IndexOf(" "+cityStr+" ",prevIdx);
+						currIndex=spacedLine.IndexOf(" "+cityStr+" ",prevIdx);
 						prevIdx=currIndex+1;
 						if (i+1<tokens.Length)
 						{
@@ -321,7 +333,7 @@ namespace brilaTro
 						int chkLen=chk.Length;
 						if (ut.cities.contains(cityStr))
 						{
-							currIndex=(" "+line+" ").IndexOf(" "+cityStr+" ",prevIdx);
+							currIndex=spacedLine.IndexOf(" "+cityStr+" ",prevIdx);
 							prevIdx=currIndex+1;
 							if (i+1<tokens.Length)
 							{
@@ -357,7 +369,7 @@ namespace brilaTro
 					int chkLen=chk.Length;
 					if (ut.cities.contains(tokens[i]))
 					{
-						currIndex=(" "+line+" ").IndexOf(" "+tokens[i]+" ",prevIdx);
+						currIndex=spacedLine.IndexOf(" "+tokens[i]+" ",prevIdx);
 						prevIdx=currIndex+1;
 						if (i+1<tokens.Length)
 						{
@@ -537,14 +549,11 @@ namespace brilaTro
 			{
 				if (i!=-1)
 				{
-					string lastWord=(components[i]);
 					// Appends as matchesExample does, and bal starts after the last kept word in
 					// the normalised text.
 					for (int pIdx=0;pIdx<=i;pIdx++)
 						po.AddressLine+=(components[pIdx]+ " ");
-					int idx=0;
-					for (int pIdx=0;pIdx<=i;pIdx++)
-						idx=example.IndexOf(components[pIdx],idx)+components[pIdx].Length;
+					int idx=afterWords(example,components,i);
 					
 					if (idx<example.Length)
 					{
@@ -612,12 +621,9 @@ namespace brilaTro
 			{
 				if (i!=-1)
 				{
-					string lastWord=(components[i]);
 					for (int pIdx=0;pIdx<=i;pIdx++)
 						po.AddressLine+=(components[pIdx]+ " ");
-					int idx=0;
-					for (int pIdx=0;pIdx<=i;pIdx++)
-						idx=example.IndexOf(components[pIdx],idx)+components[pIdx].Length;
+					int idx=afterWords(example,components,i);
 					
 					if (idx<example.Length)
 					{
