@@ -56,16 +56,14 @@ namespace brilaTro
             char[] separators = { ' ' };
             String[] words = ins.Split(separators);
             // Each result has the form name^^~value, which callers split on "^^~".
-            String result = "Count^^~" + Convert.ToString(words.Length);
-            return result;
+            return "Count^^~" + Convert.ToString(words.Length);
         }//end of countWords***/
         /***
        * 07. Return the page text
       **/
         public static String getPageText(String ins)
         {
-            String result = "PageText^^~" + ins;
-            return result;
+            return "PageText^^~" + ins;
         }//end of getPageText***/
         /***
         * 01. FirstFive
@@ -97,7 +95,7 @@ namespace brilaTro
             try
             {
                 // The file is appended to. If writing throws, the writer is never closed.
-                StreamWriter logF = File.AppendText(@filePath);
+                StreamWriter logF = File.AppendText(filePath);
                 logF.WriteLine("-----------------------------------------------------------");
                 logF.WriteLine("-----------------------------------------------------------");
                 //write data to log file
@@ -116,12 +114,11 @@ namespace brilaTro
             }
             // This fixed string is returned whatever the tokens are, and it uses a "^~^" separator
             // unlike the other methods.
-            String result = "A^~^apple^~^B^~^baddie from Bangalore of India";
-            return result;
+            return "A^~^apple^~^B^~^baddie from Bangalore of India";
         }//end of printTokens***/
 
         /***
-** 04. LastThree
+** 02. LastThree
 **/
         public static String getLastThree(String ins)
         {
@@ -141,7 +138,7 @@ namespace brilaTro
         }//end of getLastThree***/
 
         /***
-     * 06. simpleDataTableToCSV
+     * 03. simpleDataTableToCSV
     **/
         public static String simpleDataTableToCSV(List<Token> toks, String filePath)
         {
@@ -151,8 +148,7 @@ namespace brilaTro
                 // Scanning starts at the first table tag, so text before the table is no row.
                 Int32 i = Math.Max(0, toks.FindIndex(t => t.tokenName.ToLower().Equals("table")));
                 // This overwrites the file at filePath, unlike printTokens, which appends to it.
-                StreamWriter tableF = new StreamWriter(@filePath);
-                Int32 start = i;
+                StreamWriter tableF = new StreamWriter(filePath);
                 String delim = "^^~";
                 String row = "";
                 bool firstOne = true;
@@ -272,7 +268,7 @@ namespace brilaTro
         }//end of getTokenNumberStartText
 
         /***
-    * 08. getEbayRecords
+    * 06. getEbayRecords
    **/
         public static String getEbayRecords(List<Token> toks, String filePath)
         {
@@ -282,7 +278,7 @@ namespace brilaTro
                 // If "Featured Items" is missing, this is -1 and the scan starts at token 0.
                 Int32 startText = getTextTokenNumber(toks, "Featured Items");
                 Int32 endText = getTextTokenNumber(toks, "Picture size:");
-                StreamWriter tableF = new StreamWriter(@filePath);
+                StreamWriter tableF = new StreamWriter(filePath);
                 Int32 i = startText + 1; //skip the start text
                 String row = "";
                 Int32 count = 0;
@@ -356,7 +352,7 @@ namespace brilaTro
         }//end of getEbayRecords
 
         /***
- * 09. getPlumberSurplusRecords
+ * 05. getPlumberSurplusRecords
 ***/
         static Int32 tableRowCount = 0;
         public static String getPlumberSurplusRecords(List<Token> toks, String filePath)
@@ -368,7 +364,7 @@ namespace brilaTro
                 // -1 and the scan starts at token 0.
                 Int32 startText = getTokenNumberStartText(toks, "End"); //end of the body
                 Int32 endText = getTextTokenNumber(toks, "Pages:");//the pagination links
-                StreamWriter tableF = new StreamWriter(@filePath);
+                StreamWriter tableF = new StreamWriter(filePath);
                 Int32 i = startText + 1; //skip the start text
                 String row = "";
                 bool first = false;
