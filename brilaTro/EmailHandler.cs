@@ -64,93 +64,82 @@ namespace brilaTro
         {
             line = rgx.Replace(line, " ");
             line = rgx1.Replace(line, " ");
-            MatchCollection matches4 = rx.Matches(line);
+            MatchCollection matches = rx.Matches(line);
             StringBuilder sb = new StringBuilder();
             bool flag = false;
-            for (int i = 0; i < matches4.Count; i++)
+            for (int i = 0; i < matches.Count; i++)
             {
-                Match m4 = matches4[i];
-                GroupCollection groups4 = m4.Groups;
-                String grp4_0 = m4.Groups[0].Value;
-                appendEmail(sb, grp4_0);
+                Match match = matches[i];
+                appendEmail(sb, match.Groups[0].Value);
                 flag = true;
             }
             if (!flag)
             {
-                matches4 = this.rgx2.Matches(line);
-                for (int i = 0; i < matches4.Count; i++)
+                matches = this.rgx2.Matches(line);
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    Match m4 = matches4[i];
-                    string grp4_0 = m4.Groups[0].Value;
-                    appendEmail(sb, grp4_0);
+                    Match match = matches[i];
+                    appendEmail(sb, match.Groups[0].Value);
                     flag = true;
                 }
             }
             if (!flag)
             {
-                matches4 = this.rgx3.Matches(line);
-                for (int i = 0; i < matches4.Count; i++)
+                matches = this.rgx3.Matches(line);
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    Match m4 = matches4[i];
-                    string grp4_2_3 = (m4.Groups[2].Value + "@" + m4.Groups[3].Value + ".com");
-                    appendEmail(sb, grp4_2_3);
+                    Match match = matches[i];
+                    appendEmail(sb, match.Groups[2].Value + "@" + match.Groups[3].Value + ".com");
                     flag = true;
                 }
             }
             if (!flag)
             {
-                matches4 = this.rgx4.Matches(line);
-                for (int i = 0; i < matches4.Count; i++)
+                matches = this.rgx4.Matches(line);
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    Match m4 = matches4[i];
-                    GroupCollection groups4 = m4.Groups;
-                    String g = m4.Groups[0].Value;
-                    appendEmail(sb, g);
+                    Match match = matches[i];
+                    appendEmail(sb, match.Groups[0].Value);
                     flag = true;
                 }
             }
             if (!flag)
             {
-                matches4 = this.rgx5.Matches(line);
-                for (int i = 0; i < matches4.Count; i++)
+                matches = this.rgx5.Matches(line);
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    Match m4 = matches4[i];
-                    string grp4_2_3 = (m4.Groups[2].Value + "@" + m4.Groups[3].Value + ".org");
-                    appendEmail(sb, grp4_2_3);
+                    Match match = matches[i];
+                    appendEmail(sb, match.Groups[2].Value + "@" + match.Groups[3].Value + ".org");
                     flag = true;
                 }
             }
             if (!flag)
             {
-                matches4 = this.rgx6.Matches(line);
-                for (int i = 0; i < matches4.Count; i++)
+                matches = this.rgx6.Matches(line);
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    Match m4 = matches4[i];
-                    GroupCollection groups4 = m4.Groups;
-                    string grp4 = m4.Groups[1].Value + "@" + m4.Groups[2].Value;
-                    appendEmail(sb, grp4);
+                    Match match = matches[i];
+                    appendEmail(sb, match.Groups[1].Value + "@" + match.Groups[2].Value);
                     flag = true;
                 }
             }
             if (!flag)
             {
-                matches4 = this.rgx7.Matches(line);
-                for (int i = 0; i < matches4.Count; i++)
+                matches = this.rgx7.Matches(line);
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    Match m4 = matches4[i];
-                    string grp4 = (m4.Groups[1].Value + "@" + m4.Groups[2].Value);
-                    appendEmail(sb, grp4);
+                    Match match = matches[i];
+                    appendEmail(sb, match.Groups[1].Value + "@" + match.Groups[2].Value);
                     flag = true;
                 }
             }
             if (!flag)
             {
-                matches4 = this.rgx8.Matches(line);
-                for (int i = 0; i < matches4.Count; i++)
+                matches = this.rgx8.Matches(line);
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    Match m4 = matches4[i];
-                    string grp4 = (m4.Groups[1].Value + "@" + m4.Groups[2].Value + ".com");
-                    appendEmail(sb, grp4);
+                    Match match = matches[i];
+                    appendEmail(sb, match.Groups[1].Value + "@" + match.Groups[2].Value + ".com");
                     flag = true;
                 }
             }

@@ -517,8 +517,7 @@ namespace brilaTro
 				return "";
 			}
 			int index = ins.IndexOf('#');
-			string res = ins.Substring(index + 1, ins.Length - index - 1);
-			return res;
+			return ins.Substring(index + 1, ins.Length - index - 1);
 
 
 
@@ -607,8 +606,7 @@ namespace brilaTro
 			{
 				return baseURI + "/"; //a bare host is its own root
 			}
-			string res = baseURI.Substring(0, i + 1);
-			return res;
+			return baseURI.Substring(0, i + 1);
 		}
 
 		/// <summary>
@@ -679,8 +677,7 @@ namespace brilaTro
 				if (indEq != -1)
 				{
 					indEq = text.IndexOf('"', index + att.Length + 2);
-					string res = text.Substring(index + att.Length + 2, indEq - index - att.Length - 2).Trim().ToLower();
-					return res;
+					return text.Substring(index + att.Length + 2, indEq - index - att.Length - 2).Trim().ToLower();
 				}
 				else
 				{
@@ -688,21 +685,18 @@ namespace brilaTro
 					if (indEq2 != -1 && indEq2 == index + att.Length + 1)
 					{
 						indEq2 = text.IndexOf('\'', index + att.Length + 2);
-						string res2 = text.Substring(index + att.Length + 2, indEq2 - index - att.Length - 2).Trim().ToLower();
-						return res2;
+						return text.Substring(index + att.Length + 2, indEq2 - index - att.Length - 2).Trim().ToLower();
 					}
 					else
 					{
 						int indEq3 = text.IndexOf(' ', index + att.Length + 1);
 						if (indEq3 != -1)
 						{
-							string res3 = text.Substring(index + att.Length + 1, indEq3 - index - att.Length - 1).Trim().ToLower();
-							return res3;
+							return text.Substring(index + att.Length + 1, indEq3 - index - att.Length - 1).Trim().ToLower();
 						}
 						else
 						{
-							string res4 = text.Substring(index + att.Length + 1, text.Length - index - att.Length - 1).Trim().ToLower();
-							return res4;
+							return text.Substring(index + att.Length + 1, text.Length - index - att.Length - 1).Trim().ToLower();
 						}
 					}
 

@@ -17,8 +17,7 @@ namespace brilaTro
             {
                 if (paraMap.ContainsKey(candidateHead))
                 {
-                    int value = this.paraMap[candidateHead];
-                    return value;
+                    return this.paraMap[candidateHead];
                 }
                 else
                 {

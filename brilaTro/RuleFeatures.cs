@@ -100,8 +100,7 @@ namespace brilaTro
         internal static int getPos(String line, String token)
         {
 
-            int pos = line.IndexOf(token);
-            return pos;
+            return line.IndexOf(token);
         }
         internal static string seperateAppostrophe(string line)
         {

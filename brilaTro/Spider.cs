@@ -1128,7 +1128,7 @@ namespace brilaTro
             List<String> useful = new List<String>();//vector of strings that are just emails in the domain of urls and filtered also remove dups within page
             List<String> rTemp = new List<String>();
             string curLink = "";//use to compare with the address email domain
-            StringBuilder uu = new StringBuilder();//builder only contains emails
+            StringBuilder result = new StringBuilder();//the pairs returned
             bool gotEmailLabel = false;
             bool gotLink = false;
             for (int i = 0; i < emails.Length; i++)
@@ -1149,7 +1149,7 @@ namespace brilaTro
                     // their own labels at the end.
                     if (!gotEmailLabel)
                     {
-                        uu.Append(emails[i] + "^^~");
+                        result.Append(emails[i] + "^^~");
                     }
                 }
                 else if ((i % 2) == 1)
@@ -1164,12 +1164,12 @@ namespace brilaTro
                         // The page URL value is remembered for the domain match further down and
                         // still kept in the output.
                         curLink = emails[i];
-                        uu.Append(emails[i] + "^^~");
+                        result.Append(emails[i] + "^^~");
                         gotLink = false;
                     }
                     else
                     {
-                        uu.Append(emails[i] + "^^~");
+                        result.Append(emails[i] + "^^~");
                     }
                 }
             }
@@ -1301,9 +1301,9 @@ namespace brilaTro
                 // separator.
                 if (emailOnlyVec.Count > 0)
                 {
-                    uu.Append("E-Mail" + "^^~" + emailOnlyVec[0].Trim());
+                    result.Append("E-Mail" + "^^~" + emailOnlyVec[0].Trim());
                 }              
-                return uu.ToString();//just return since processing done all others dont matter
+                return result.ToString();//just return since processing done all others dont matter
             }
             if (projectData.emailToMatchUrlDomain)
             {
@@ -1331,24 +1331,24 @@ namespace brilaTro
                 // with preferred words set, every address containing a preferred word is kept, or
                 // the first address if none does; in all other cases the bucket's first address is
                 // kept.
-                List<List<string>> up1 = new List<List<string>>();//vector of buckets
-                List<string> lPoles = new List<string>();
+                List<List<string>> buckets = new List<List<string>>();//vector of buckets
+                List<string> keptEmails = new List<string>();
                 for (int i = 0; i < emailOnlyVec.Count; i++)
                 {
-                    addToDomains(up1, emailOnlyVec[i]);
+                    addToDomains(buckets, emailOnlyVec[i]);
                 }
-                for (int i = 0; i < up1.Count; i++)
+                for (int i = 0; i < buckets.Count; i++)
                 {
                     bool gotLucky = false;
                     if (projectData.exceptMailServices.Count > 1)//pick a good mail service - sort and thru taking the first one anyway at end if none have been done
                     {
                         for (int k = 1; k < projectData.exceptMailServices.Count; k++)//imprved better match-of-choices
                         {
-                            if (getEmailDomain(up1[i][0]).EndsWith(projectData.exceptMailServices[k].Trim().ToLower()))
+                            if (getEmailDomain(buckets[i][0]).EndsWith(projectData.exceptMailServices[k].Trim().ToLower()))
                             {
-                                for (int j = 0; j < up1[i].Count; j++)
+                                for (int j = 0; j < buckets[i].Count; j++)
                                 {
-                                    lPoles.Add(up1[i][j]);
+                                    keptEmails.Add(buckets[i][j]);
                                 }
                                 gotLucky = true;
                             }
@@ -1358,56 +1358,55 @@ namespace brilaTro
                     {
                         if (projectData.preferredWordsList.Count > 1 && !gotLucky)
                         {
-                            if (up1[i].Count > 1)//give user control
+                            if (buckets[i].Count > 1)//give user control
                             {
                                 for (int j = 1; j < projectData.preferredWordsList.Count; j++)//remcmbr first one is useless
                                 {
                                     string userPrefWord = projectData.preferredWordsList[j];//better match security the later the better         
-                                    for (int k = 0; k < up1[i].Count; k++)
+                                    for (int k = 0; k < buckets[i].Count; k++)
                                     {
-                                        if (up1[i][k].IndexOf(userPrefWord) != -1)
+                                        if (buckets[i][k].IndexOf(userPrefWord) != -1)
                                         {
-                                            lPoles.Add(up1[i][k]);
+                                            keptEmails.Add(buckets[i][k]);
                                             gotLucky = true;
                                         }
                                     }
                                 }
                                 if (!gotLucky)//so we have a welll sorted list take the first one only
                                 {
-                                    lPoles.Add(up1[i][0]);//first one should be the first match
+                                    keptEmails.Add(buckets[i][0]);//first one should be the first match
                                 }
                             }
                             else if (!gotLucky)
                             {
-                                lPoles.Add(up1[i][0]);
+                                keptEmails.Add(buckets[i][0]);
                                 gotLucky = true;
                             }
                         }
                         else if (!gotLucky)//take the only one since there is NO additional filter
                         {
-                            lPoles.Add(up1[i][0]);
+                            keptEmails.Add(buckets[i][0]);
                             gotLucky = true;
                         }
                     }
 
                 }
-                for (int i = 0; i < lPoles.Count; i++)
+                for (int i = 0; i < keptEmails.Count; i++)
                 {
                     // Each kept address is written as "E-Mail^^~address^^~", the same shape as the
-                    // other pairs in uu.
-                    uu.Append("E-Mail" + "^^~" + lPoles[i]+"^^~");
+                    // other pairs in result.
+                    result.Append("E-Mail" + "^^~" + keptEmails[i]+"^^~");
                 }
             }
             else
             {
                 for (int i = 0; i < emailOnlyVec.Count; i++)
                 {
-                    uu.Append("E-Mail" + "^^~" + emailOnlyVec[i]+"^^~");
+                    result.Append("E-Mail" + "^^~" + emailOnlyVec[i]+"^^~");
                 }
                 
             }
-            string restr = uu.ToString();
-            return restr;
+            return result.ToString();
 
         }
         /// <summary>
@@ -1710,8 +1709,7 @@ namespace brilaTro
             {
                 return link;
             }
-            string vk = link.Substring(0, pos);
-            return vk;
+            return link.Substring(0, pos);
         }
         /// <summary>
         /// Crawls one start URL breadth-first. Each outer pass is a depth: links from nextQ move
@@ -2170,7 +2168,7 @@ namespace brilaTro
                                     if (gui)
                                         form.lblURLsProcessed.Invoke(new setURLs(form.setURLs), new object[] { numPagesTotal });
                                     if (gui)
-                                        form.lblIrafficRecd.Invoke(new setTraffic(form.setTraffic), new object[] { recdKB });
+                                        form.lblTrafficRecd.Invoke(new setTraffic(form.setTraffic), new object[] { recdKB });
                                     string qprimeUrl = tsw[i].url;
                                     string ovdomn = myHTTPWR.getAuthority(qprimeUrl);
                                     // A robots.txt result: the worker's exclusions are joined with

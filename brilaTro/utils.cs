@@ -8,8 +8,7 @@ namespace brilaTro
         public static string getFileNameFmSrc(string src) {
             int ind = src.LastIndexOfAny(new char[] { '/', '\\' });
             if (ind != -1) {
-                string fileNm = src.Substring(ind + 1, src.Length - ind - 1);
-                return fileNm;
+                return src.Substring(ind + 1, src.Length - ind - 1);
             }
             return src;
         }
@@ -29,15 +28,13 @@ namespace brilaTro
                 int nextInd = tokTxt.IndexOf('"', attInd + att.Length + 1);
                 if (nextInd != -1 && nextInd == (attInd + att.Length + 1)) {
                     nextInd = tokTxt.IndexOf('"', attInd + att.Length + 2);
-                    string secondTail = tokTxt.Substring(attInd + att.Length + 2, nextInd - attInd - att.Length - 2).Trim().ToLower();
-                    return secondTail;
+                    return tokTxt.Substring(attInd + att.Length + 2, nextInd - attInd - att.Length - 2).Trim().ToLower();
                 }
                 else {
                     nextInd = tokTxt.IndexOf('\'', attInd + att.Length + 1);
                     if (nextInd != -1 && nextInd == (attInd + att.Length + 1)) {   //this must be "single quoted"value for attribute
                         nextInd = tokTxt.IndexOf('\'', attInd + att.Length + 2);
-                        string secondTail = tokTxt.Substring(attInd + att.Length + 2, nextInd - attInd - att.Length - 2).Trim().ToLower();
-                        return secondTail;
+                        return tokTxt.Substring(attInd + att.Length + 2, nextInd - attInd - att.Length - 2).Trim().ToLower();
                     }                    
                 }
             }
