@@ -53,12 +53,12 @@ namespace brilaTro
 		private Button buttonStart;
 		private Button buttonStopQ;
 
-        private Label lal;
+        private Label lblMaxJobs;
         internal Label labelCurSpeed;
         private NumericUpDown numericUpDownThreads;
         /// <summary>
         /// True while this window shows live progress; runProjects sets it false so upDateTime no
-        /// longer marshals the elapsed-time text onto lblIime.
+        /// longer marshals the elapsed-time text onto lblTime.
         /// </summary>
         private bool gui = true;
 		/// <summary>
@@ -107,7 +107,8 @@ namespace brilaTro
 
         /// <summary>
         /// Grows with every Open and Save, including repeats of the same path; onClosing writes
-        /// only the last four entries back to lastProjs.dat, and ni0..ni3 read the first four.
+        /// only the last four entries back to lastProjs.dat, and recentProject0_Click to
+        /// recentProject3_Click read the first four.
         /// </summary>
         private List<string> recentProjs;
         /// <summary>
@@ -133,7 +134,7 @@ namespace brilaTro
         private ProjectData defProjectData;
         private TabPage tabPageSession;
         internal Label lblSitesProcessed;
-        internal Label lblIime;
+        internal Label lblTime;
         /// <summary>
         /// Created again by every onStart; it calls upDateTime each second after a one-second
         /// delay.
@@ -150,7 +151,7 @@ namespace brilaTro
         /// </summary>
         internal bool spiderOn = false;
         internal Label lblURLsProcessed;
-        internal Label lblIrafficRecd;
+        internal Label lblTrafficRecd;
         internal ProgressBar progressBar;
         public DataGridView sessionData;
         public DataGridView extractionData;
@@ -175,7 +176,7 @@ namespace brilaTro
         private StreamWriter errLog;
         /// <summary>
         /// Right-click menus of the session, table-data and extraction grids, built in
-        /// createTrsultsTab; disableSave disables all three together with the Save menu item.
+        /// createResultsTab; disableSave disables all three together with the Save menu item.
         /// </summary>
         private ContextMenuStrip cms;
         private ContextMenuStrip cms_csv;
@@ -240,7 +241,7 @@ namespace brilaTro
             this.curURL2 = new System.Windows.Forms.Label();
             this.curURL1 = new System.Windows.Forms.Label();
             this.labelCurSpeed = new System.Windows.Forms.Label();
-            this.lal = new System.Windows.Forms.Label();
+            this.lblMaxJobs = new System.Windows.Forms.Label();
             this.numericUpDownThreads = new System.Windows.Forms.NumericUpDown();
             this.buttonStopQ = new System.Windows.Forms.Button();
             this.buttonStop = new System.Windows.Forms.Button();
@@ -451,7 +452,7 @@ namespace brilaTro
             this.panel1.Controls.Add(this.curURL2);
             this.panel1.Controls.Add(this.curURL1);
             this.panel1.Controls.Add(this.labelCurSpeed);
-            this.panel1.Controls.Add(this.lal);
+            this.panel1.Controls.Add(this.lblMaxJobs);
             this.panel1.Controls.Add(this.numericUpDownThreads);
             this.panel1.Controls.Add(this.buttonStopQ);
             this.panel1.Controls.Add(this.buttonStop);
@@ -495,15 +496,15 @@ namespace brilaTro
             this.labelCurSpeed.Text = "CurSpeed ";
             this.labelCurSpeed.Click += new System.EventHandler(this.labelCurSpeed_Click);
             // 
-            // lal
+            // lblMaxJobs
             // 
-            this.lal.AutoSize = true;
-            this.lal.Location = new System.Drawing.Point(229, 2);
-            this.lal.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.lal.Name = "lal";
-            this.lal.Size = new System.Drawing.Size(52, 13);
-            this.lal.TabIndex = 6;
-            this.lal.Text = "Max Jobs";
+            this.lblMaxJobs.AutoSize = true;
+            this.lblMaxJobs.Location = new System.Drawing.Point(229, 2);
+            this.lblMaxJobs.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.lblMaxJobs.Name = "lblMaxJobs";
+            this.lblMaxJobs.Size = new System.Drawing.Size(52, 13);
+            this.lblMaxJobs.TabIndex = 6;
+            this.lblMaxJobs.Text = "Max Jobs";
             // 
             // numericUpDownThreads
             // 
@@ -639,7 +640,7 @@ namespace brilaTro
         /// <summary>
         /// The order matters: the log opens first so every later step can write to it,
         /// InitializeComponent builds the designer controls before the Spider receives this form,
-        /// createTrsultsTab adds the grids the set* callbacks use, and the ticker starts last.
+        /// createResultsTab adds the grids the set* callbacks use, and the ticker starts last.
         /// </summary>
         public FormMain()
         {
@@ -688,30 +689,30 @@ namespace brilaTro
                     while ((line = sr.ReadLine()) != null)
                     {
 
-                        // The line index picks the handler: the third line read gets ni2_Click,
+                        // The line index picks the handler: the third line read gets recentProject2_Click,
                         // which later opens recentProjs[2].
                         if (i == 0)
                         {
                             ToolStripMenuItem tmp0 = new ToolStripMenuItem(line);
-                            tmp0.Click += new System.EventHandler(this.ni0_Click);
+                            tmp0.Click += new System.EventHandler(this.recentProject0_Click);
                             tsDropDown1.Items.Add(tmp0);
                         }
                         else if (i == 1)
                         {
                             ToolStripMenuItem tmp1 = new ToolStripMenuItem(line);
-                            tmp1.Click += new System.EventHandler(this.ni1_Click);
+                            tmp1.Click += new System.EventHandler(this.recentProject1_Click);
                             tsDropDown1.Items.Add(tmp1);
                         }
                         else if (i == 2)
                         {
                             ToolStripMenuItem tmp2 = new ToolStripMenuItem(line);
-                            tmp2.Click += new System.EventHandler(this.ni2_Click);
+                            tmp2.Click += new System.EventHandler(this.recentProject2_Click);
                             tsDropDown1.Items.Add(tmp2);
                         }
                         else if (i == 3)
                         {
                             ToolStripMenuItem tmp3 = new ToolStripMenuItem(line);
-                            tmp3.Click += new System.EventHandler(this.ni3_Click);
+                            tmp3.Click += new System.EventHandler(this.recentProject3_Click);
                             tsDropDown1.Items.Add(tmp3);
                         }
                         // Only non-empty lines are kept in recentProjs; every line read, including
@@ -754,7 +755,7 @@ namespace brilaTro
             newBtn.TextAlign = ContentAlignment.BottomCenter;
             // Builds the session, extraction and table-data tabs; this must happen before the
             // crawl can report rows or onResize can size the grids.
-            createTrsultsTab();
+            createResultsTab();
             // OS version, runtime version and working set in bytes are logged to help read later
             // error reports.
             string os = Environment.OSVersion.ToString();
@@ -918,7 +919,7 @@ namespace brilaTro
             labelCurSpeed.Text="CurSpeed "+speed;
         }
         /// <summary>
-        /// ProgressBar rejects values outside its 0..100 range, set in createTrsultsTab, by
+        /// ProgressBar rejects values outside its 0..100 range, set in createResultsTab, by
         /// throwing ArgumentOutOfRangeException.
         /// </summary>
         public void setProgress(int prog)
@@ -936,7 +937,7 @@ namespace brilaTro
         public void setTimeLabelOne(string time)
         {
 
-            lblIime.Text=time;
+            lblTime.Text=time;
         }
         public void setURLs(int urlCount)
         {
@@ -945,7 +946,7 @@ namespace brilaTro
         public void setTraffic(float traffic)
         {
 
-            lblIrafficRecd.Text="KBs Recd: "+ Convert.ToString(traffic);
+            lblTrafficRecd.Text="KBs Recd: "+ Convert.ToString(traffic);
         }
         /// <summary>
         /// Adds one url/size/status row. When the grid holds exactly 1000 rows, all of them are
@@ -990,7 +991,7 @@ namespace brilaTro
                     StreamWriter sw = File.AppendText(fileName);
                     for (int i = 0; i < size; i++)
                     {
-                        string sewas = "";
+                        string csvLine = "";
                         DataGridViewRow dgr = dataGridRows[i];
                         DataGridViewCellCollection dgvCell = dgr.Cells;
                         for (int j = 0; j < dgvCell.Count; j++)
@@ -1008,31 +1009,31 @@ namespace brilaTro
                                 {
                                     if (j != dgvCell.Count - 1)
                                     {
-                                        sewas += temp + ",";
+                                        csvLine += temp + ",";
                                     }
                                     else
                                     {
-                                        sewas += temp;
+                                        csvLine += temp;
                                     }
                                 }
                                 else
                                 {
                                     if (j != dgvCell.Count - 1)
                                     {
-                                        sewas += "\"" + temp + "\",";
+                                        csvLine += "\"" + temp + "\",";
                                     }
                                     else
                                     {
-                                        sewas += "\"" + temp + "\"";
+                                        csvLine += "\"" + temp + "\"";
                                     }
                                 }
                             }
                         }
                         // A row whose cells were all null yields an empty string and is not
                         // written.
-                        if (!sewas.Equals(""))
+                        if (!csvLine.Equals(""))
                         {
-                            sw.WriteLine(sewas);
+                            sw.WriteLine(csvLine);
                         }
                     }
                     sw.Flush();
@@ -1085,7 +1086,7 @@ namespace brilaTro
                     StreamWriter sw = File.AppendText(fileName);
                     for (int i = 0; i < size; i++)
                     {
-                        string sewas = "";
+                        string csvLine = "";
                         DataGridViewRow dgr = dataGridRows[i];
                         DataGridViewCellCollection dgvCell = dgr.Cells;
                         for (int j = 0; j < dgvCell.Count; j++)
@@ -1098,29 +1099,29 @@ namespace brilaTro
                                 {
                                     if (j != dgvCell.Count - 1)
                                     {
-                                        sewas += temp + ",";
+                                        csvLine += temp + ",";
                                     }
                                     else
                                     {
-                                        sewas += temp;
+                                        csvLine += temp;
                                     }
                                 }
                                 else
                                 {
                                     if (j != dgvCell.Count - 1)
                                     {
-                                        sewas += "\"" + temp + "\",";
+                                        csvLine += "\"" + temp + "\",";
                                     }
                                     else
                                     {
-                                        sewas += "\"" + temp + "\"";
+                                        csvLine += "\"" + temp + "\"";
                                     }
                                 }
                             }
                         }
-                        if (!sewas.Equals(""))
+                        if (!csvLine.Equals(""))
                         {
-                            sw.WriteLine(sewas);
+                            sw.WriteLine(csvLine);
                         }
                     }
                     sw.Flush();
@@ -1195,7 +1196,7 @@ namespace brilaTro
 
                     for (int i = 0; i < size; i++)
                     {
-                        string sewas = "";
+                        string csvLine = "";
                         DataGridViewRow dgr = dataGridRows[i];
                         DataGridViewCellCollection dgvCell = dgr.Cells;
                         for (int j = 0; j < dgvCell.Count; j++)
@@ -1208,29 +1209,29 @@ namespace brilaTro
                                 {
                                     if (j != dgvCell.Count - 1)
                                     {
-                                        sewas += temp + ",";
+                                        csvLine += temp + ",";
                                     }
                                     else
                                     {
-                                        sewas += temp;
+                                        csvLine += temp;
                                     }
                                 }
                                 else
                                 {
                                     if (j != dgvCell.Count - 1)
                                     {
-                                        sewas += "\"" + temp + "\",";
+                                        csvLine += "\"" + temp + "\",";
                                     }
                                     else
                                     {
-                                        sewas += "\"" + temp + "\"";
+                                        csvLine += "\"" + temp + "\"";
                                     }
                                 }
                             }
                         }
-                        if (!sewas.Equals(""))
+                        if (!csvLine.Equals(""))
                         {
-                            sw.WriteLine(sewas);
+                            sw.WriteLine(csvLine);
                         }
                     }
                     sw.Flush();
@@ -1394,7 +1395,7 @@ namespace brilaTro
 
                 for (int i = 0; i < size; i++)
                 {
-                    string sewas = "";
+                    string csvLine = "";
                     DataGridViewRow dgr = selectedRows[i];
                     DataGridViewCellCollection dgvCell = dgr.Cells;
                     for (int j = 0; j < dgvCell.Count; j++)
@@ -1407,29 +1408,29 @@ namespace brilaTro
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += temp + ",";
+                                    csvLine += temp + ",";
                                 }
                                 else
                                 {
-                                    sewas += temp;
+                                    csvLine += temp;
                                 }
                             }
                             else
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += "\"" + temp + "\",";
+                                    csvLine += "\"" + temp + "\",";
                                 }
                                 else
                                 {
-                                    sewas += "\"" + temp + "\"";
+                                    csvLine += "\"" + temp + "\"";
                                 }
                             }
                         }
                     }
-                    if (!sewas.Equals(""))
+                    if (!csvLine.Equals(""))
                     {
-                        lines.Add(sewas);
+                        lines.Add(csvLine);
                     }
                 }
             }
@@ -1440,7 +1441,7 @@ namespace brilaTro
         /// The .txt suffix is added unless already present, so out becomes out.txt, and the file
         /// starts in the user's Documents folder.
         /// </summary>
-        private void tms1_Click( object sender, EventArgs e )
+        private void saveExcelMenu_Click( object sender, EventArgs e )
         {
             SaveFileDialog saveFileDlg = new SaveFileDialog();
             saveFileDlg.Filter = "WebProject (*.txt)|";
@@ -1467,7 +1468,7 @@ namespace brilaTro
         /// Same flow as the session CSV save, but the .xml suffix is enforced and the selected rows
         /// go through saveSessionDatAsXML.
         /// </summary>
-        private void tms2_Click(object sender, EventArgs e)
+        private void exportXMLMenu_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDlg = new SaveFileDialog();
             saveFileDlg.Filter = "WebProject (*.xml)|";
@@ -1492,7 +1493,7 @@ namespace brilaTro
         /// <summary>
         /// Clears only the session grid's rows; its columns stay.
         /// </summary>
-        private void tms3_Click(object sender, EventArgs e)
+        private void clearDisplMenu_Click(object sender, EventArgs e)
         {
             DataGridViewRowCollection dataGridRows = this.sessionData.Rows;
                 dataGridRows.Clear();
@@ -1512,7 +1513,7 @@ namespace brilaTro
 
                 for (int i = 0; i < size; i++)
                 {
-                    string sewas = "";
+                    string csvLine = "";
                     DataGridViewRow dgr = selectedRows[i];
                     DataGridViewCellCollection dgvCell = dgr.Cells;
                     for (int j = 0; j < dgvCell.Count; j++)
@@ -1525,29 +1526,29 @@ namespace brilaTro
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += temp + ",";
+                                    csvLine += temp + ",";
                                 }
                                 else
                                 {
-                                    sewas += temp;
+                                    csvLine += temp;
                                 }
                             }
                             else
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += "\"" + temp + "\",";
+                                    csvLine += "\"" + temp + "\",";
                                 }
                                 else
                                 {
-                                    sewas += "\"" + temp + "\"";
+                                    csvLine += "\"" + temp + "\"";
                                 }
                             }
                         }
                     }
-                    if (!sewas.Equals(""))
+                    if (!csvLine.Equals(""))
                     {
-                        lines.Add(sewas);
+                        lines.Add(csvLine);
                     }
                 }
             }
@@ -1614,7 +1615,7 @@ namespace brilaTro
         /// Extraction exports start in the install folder rather than Documents; otherwise this
         /// mirrors the session CSV save.
         /// </summary>
-        private void tms1_ed_Click(object sender, EventArgs e)
+        private void saveExcelMenu_ed_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDlg = new SaveFileDialog();
             saveFileDlg.Filter = "WebProject (*.txt)|";
@@ -1638,9 +1639,9 @@ namespace brilaTro
 
         }
         /// <summary>
-        /// Mirrors tms1_ed_Click with an .xml suffix and the name/value XML writer.
+        /// Mirrors saveExcelMenu_ed_Click with an .xml suffix and the name/value XML writer.
         /// </summary>
-        private void tms2_ed_Click(object sender, EventArgs e)
+        private void exportXMLMenu_ed_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDlg = new SaveFileDialog();
             saveFileDlg.Filter = "WebProject (*.xml)|";
@@ -1662,7 +1663,7 @@ namespace brilaTro
                 saveExtractionDatAsXML(fileName, lines);
             }
         }
-        private void tms3_ed_Click(object sender, EventArgs e)
+        private void clearDisplMenu_ed_Click(object sender, EventArgs e)
         {
             DataGridViewRowCollection dataGridRows = extractionData.Rows;
             dataGridRows.Clear();
@@ -1671,7 +1672,7 @@ namespace brilaTro
         /// Clears the table rows but keeps the header columns, so new records must still match
         /// them.
         /// </summary>
-        private void tms3_csv_Click(object sender, EventArgs e)
+        private void clearDisplMenu_csv_Click(object sender, EventArgs e)
         {
             
             CSVTableData.Rows.Clear();
@@ -1696,7 +1697,7 @@ namespace brilaTro
             curURL1.Text = "";
             curURL2.Text = "";
             lblURLsProcessed.Text = "URLs: ";
-            lblIrafficRecd.Text = "KBs Recd: ";
+            lblTrafficRecd.Text = "KBs Recd: ";
         }
         /// <summary>
         /// Overwrites fileName with the given lines; an empty list still creates an empty file.
@@ -1796,7 +1797,7 @@ namespace brilaTro
                 char[] splitter = { ',' };
                 string temp = "";
                 // The lists built by the get* methods never hold empty strings, so from
-                // tms2_csv_Click the first line is always the header.
+                // exportXMLMenu_csv_Click the first line is always the header.
                 if (!lines[0].Equals(""))
                 {
                     temp = lines[0];
@@ -1860,15 +1861,15 @@ namespace brilaTro
         private List<string> getAllRows_Session()
         {
             List<string> lines = new List<string>();
-            DataGridViewRowCollection selectedRows = this.sessionData.Rows;
-            int size = selectedRows.Count;
+            DataGridViewRowCollection rows = this.sessionData.Rows;
+            int size = rows.Count;
             if (size > 0)
             {
 
                 for (int i = 0; i < size; i++)
                 {
-                    string sewas = "";
-                    DataGridViewRow dgr = selectedRows[i];
+                    string csvLine = "";
+                    DataGridViewRow dgr = rows[i];
                     DataGridViewCellCollection dgvCell = dgr.Cells;
                     for (int j = 0; j < dgvCell.Count; j++)
                     {
@@ -1880,29 +1881,29 @@ namespace brilaTro
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += temp + ",";
+                                    csvLine += temp + ",";
                                 }
                                 else
                                 {
-                                    sewas += temp;
+                                    csvLine += temp;
                                 }
                             }
                             else
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += "\"" + temp + "\",";
+                                    csvLine += "\"" + temp + "\",";
                                 }
                                 else
                                 {
-                                    sewas += "\"" + temp + "\"";
+                                    csvLine += "\"" + temp + "\"";
                                 }
                             }
                         }
                     }
-                    if (!sewas.Equals(""))
+                    if (!csvLine.Equals(""))
                     {
-                        lines.Add(sewas);
+                        lines.Add(csvLine);
                     }
                 }
             }
@@ -1914,16 +1915,16 @@ namespace brilaTro
         private List<string> getAllRows_Ex()
         {
             List<string> lines = new List<string>();
-            DataGridViewRowCollection selectedRows = extractionData.Rows;
-            int size = selectedRows.Count;
+            DataGridViewRowCollection rows = extractionData.Rows;
+            int size = rows.Count;
 
             if (size > 0)
             {
 
                 for (int i = 0; i < size; i++)
                 {
-                    string sewas = "";
-                    DataGridViewRow dgr = selectedRows[i];
+                    string csvLine = "";
+                    DataGridViewRow dgr = rows[i];
                     DataGridViewCellCollection dgvCell = dgr.Cells;
                     for (int j = 0; j < dgvCell.Count; j++)
                     {
@@ -1935,29 +1936,29 @@ namespace brilaTro
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += temp + ",";
+                                    csvLine += temp + ",";
                                 }
                                 else
                                 {
-                                    sewas += temp;
+                                    csvLine += temp;
                                 }
                             }
                             else
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += "\"" + temp + "\",";
+                                    csvLine += "\"" + temp + "\",";
                                 }
                                 else
                                 {
-                                    sewas += "\"" + temp + "\"";
+                                    csvLine += "\"" + temp + "\"";
                                 }
                             }
                         }
                     }
-                    if (!sewas.Equals(""))
+                    if (!csvLine.Equals(""))
                     {
-                        lines.Add(sewas);
+                        lines.Add(csvLine);
                     }
                 }
             }
@@ -1967,18 +1968,18 @@ namespace brilaTro
         /// Returns every row of the table grid, not only the selected ones; since setCSVResult
         /// stores the header as the first row, the header line comes first.
         /// </summary>
-        private List<string> getSelectedRows_csv()
+        private List<string> getAllRows_csv()
         {
             List<string> lines = new List<string>();
-            DataGridViewRowCollection selectedRows = CSVTableData.Rows;
-            int size = selectedRows.Count;
+            DataGridViewRowCollection rows = CSVTableData.Rows;
+            int size = rows.Count;
             if (size > 0)
             {
 
                 for (int i = 0; i < size; i++)
                 {
-                    string sewas = "";
-                    DataGridViewRow dgr = selectedRows[i];
+                    string csvLine = "";
+                    DataGridViewRow dgr = rows[i];
                     DataGridViewCellCollection dgvCell = dgr.Cells;
                     for (int j = 0; j < dgvCell.Count; j++)
                     {
@@ -1990,29 +1991,29 @@ namespace brilaTro
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += temp + ",";
+                                    csvLine += temp + ",";
                                 }
                                 else
                                 {
-                                    sewas += temp;
+                                    csvLine += temp;
                                 }
                             }
                             else
                             {
                                 if (j != dgvCell.Count - 1)
                                 {
-                                    sewas += "\"" + temp + "\",";
+                                    csvLine += "\"" + temp + "\",";
                                 }
                                 else
                                 {
-                                    sewas += "\"" + temp + "\"";
+                                    csvLine += "\"" + temp + "\"";
                                 }
                             }
                         }
                     }
-                    if (!sewas.Equals(""))
+                    if (!csvLine.Equals(""))
                     {
-                        lines.Add(sewas);
+                        lines.Add(csvLine);
                     }
                 }
             }
@@ -2021,7 +2022,7 @@ namespace brilaTro
         /// <summary>
         /// Table-data CSV save starting in the install folder; it writes all rows, header included.
         /// </summary>
-        private void tms1_csv_Click(object sender, EventArgs e)
+        private void saveExcelMenu_csv_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDlg = new SaveFileDialog();
             saveFileDlg.Filter = "WebProject (*.txt)|";
@@ -2039,7 +2040,7 @@ namespace brilaTro
                 {
                     fileName = saveFileDlg.FileName;
                 }
-                List<string> lines = getSelectedRows_csv();
+                List<string> lines = getAllRows_csv();
                 saveAsCSV_csv(fileName, lines);
             }
 
@@ -2047,7 +2048,7 @@ namespace brilaTro
         /// <summary>
         /// Table-data XML export; the first returned line acts as the element-name header.
         /// </summary>
-        private void tms2_csv_Click(object sender, EventArgs e)
+        private void exportXMLMenu_csv_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDlg = new SaveFileDialog();
             saveFileDlg.Filter = "WebProject (*.xml)|";
@@ -2065,7 +2066,7 @@ namespace brilaTro
                 {
                     fileName = saveFileDlg.FileName;
                 }
-                List<string> lines = getSelectedRows_csv();
+                List<string> lines = getAllRows_csv();
                 saveSessionDatAsXML_csv(fileName, lines);
             }
         }
@@ -2162,7 +2163,7 @@ namespace brilaTro
             string temp="Time "+ Convert.ToString(minutes) + ":" + Convert.ToString(seconds)+" min";
             if (gui)
             {
-                lblIime.Invoke(new setTimeLabel(setTimeLabelOne), new object[] { temp });
+                lblTime.Invoke(new setTimeLabel(setTimeLabelOne), new object[] { temp });
             }
         }
         /// <summary>
@@ -2200,7 +2201,7 @@ namespace brilaTro
                 List<string> lines = getAllRows_Session();
                 saveAsCSV(fullFileName, lines);
                 // The table export takes all table rows, header row first.
-                lines=getSelectedRows_csv();
+                lines=getAllRows_csv();
                 fullFileName = defProjectData.dataFolder + "\\" + fileName + "_CS.csv";
                 saveAsCSV(fullFileName, lines);
                 lines = getAllRows_Ex();
@@ -2251,7 +2252,7 @@ namespace brilaTro
         /// setCSVResult creates from its first record. Each grid gets full-row selection and a
         /// Save, Export As XML and ClearDisplay menu.
         /// </summary>
-        private void createTrsultsTab()
+        private void createResultsTab()
         {
             resultsTabControl = new TabControl();
             tabPageSession = new TabPage();
@@ -2262,11 +2263,11 @@ namespace brilaTro
             lblSitesProcessed.Location = new Point(5, 5);
             lblSitesProcessed.Size = new Size(240, 15);
             tabPageSession.Controls.Add(lblSitesProcessed);
-            lblIime = new Label();
-            lblIime.Text = "Time";
-            lblIime.Location = new Point(250, 5);
-            lblIime.Size = new Size(150, 15);
-            tabPageSession.Controls.Add(lblIime);
+            lblTime = new Label();
+            lblTime.Text = "Time";
+            lblTime.Location = new Point(250, 5);
+            lblTime.Size = new Size(150, 15);
+            tabPageSession.Controls.Add(lblTime);
             progressBar = new ProgressBar();
             progressBar.Location = new Point(5, 25);
             progressBar.Size = new Size(250, 15);
@@ -2279,11 +2280,11 @@ namespace brilaTro
             lblURLsProcessed.Location = new Point(500, 5);
             lblURLsProcessed.Size = new Size(200, 15);
             tabPageSession.Controls.Add(lblURLsProcessed);
-            lblIrafficRecd = new Label();
-            lblIrafficRecd.Text = "KBs Recd";
-            lblIrafficRecd.Location = new Point(500, 25);
-            lblIrafficRecd.Size = new Size(200, 15);
-            tabPageSession.Controls.Add(lblIrafficRecd);
+            lblTrafficRecd = new Label();
+            lblTrafficRecd.Text = "KBs Recd";
+            lblTrafficRecd.Location = new Point(500, 25);
+            lblTrafficRecd.Size = new Size(200, 15);
+            tabPageSession.Controls.Add(lblTrafficRecd);
 
             //-------sessionPanel----------
             sessionPanel = new Panel();
@@ -2304,19 +2305,19 @@ namespace brilaTro
 
             ToolStripMenuItem saveExcelMenu = new ToolStripMenuItem();
             saveExcelMenu.Text = "Save";
-            saveExcelMenu.Click += new EventHandler(tms1_Click);
+            saveExcelMenu.Click += new EventHandler(saveExcelMenu_Click);
 
-            ToolStripMenuItem exportCSVMenu = new ToolStripMenuItem();
-            exportCSVMenu.Text = "Export As XML";
-            exportCSVMenu.Click += new EventHandler(tms2_Click);
+            ToolStripMenuItem exportXMLMenu = new ToolStripMenuItem();
+            exportXMLMenu.Text = "Export As XML";
+            exportXMLMenu.Click += new EventHandler(exportXMLMenu_Click);
 
             ToolStripMenuItem clearDisplMenu = new ToolStripMenuItem();
             clearDisplMenu.Text = "ClearDisplay";
-            clearDisplMenu.Click += new EventHandler(tms3_Click);
+            clearDisplMenu.Click += new EventHandler(clearDisplMenu_Click);
 
             cms.Size = new Size(80, 50);
             cms.Items.Add(saveExcelMenu);
-            cms.Items.Add(exportCSVMenu);
+            cms.Items.Add(exportXMLMenu);
             cms.Items.Add(clearDisplMenu);
             // Assigning the strip to the grid makes it the menu that the right-click handler and
             // disableSave act on.
@@ -2362,19 +2363,19 @@ namespace brilaTro
 
             ToolStripMenuItem saveExcelMenu_ed = new ToolStripMenuItem();
             saveExcelMenu_ed.Text = "Save";
-            saveExcelMenu_ed.Click += new EventHandler(tms1_ed_Click);
+            saveExcelMenu_ed.Click += new EventHandler(saveExcelMenu_ed_Click);
 
-            ToolStripMenuItem exportCSVMenu_ed = new ToolStripMenuItem();
-            exportCSVMenu_ed.Text = "Export As XML";
-            exportCSVMenu_ed.Click += new EventHandler(tms2_ed_Click);
+            ToolStripMenuItem exportXMLMenu_ed = new ToolStripMenuItem();
+            exportXMLMenu_ed.Text = "Export As XML";
+            exportXMLMenu_ed.Click += new EventHandler(exportXMLMenu_ed_Click);
             cms_ed.Size = new Size(80, 50);
             ToolStripMenuItem clearDisplMenu_ed = new ToolStripMenuItem();
             clearDisplMenu_ed.Text = "ClearDisplay";
-            clearDisplMenu_ed.Click += new EventHandler(tms3_ed_Click);
+            clearDisplMenu_ed.Click += new EventHandler(clearDisplMenu_ed_Click);
 
 
             cms_ed.Items.Add(saveExcelMenu_ed);
-            cms_ed.Items.Add(exportCSVMenu_ed);
+            cms_ed.Items.Add(exportXMLMenu_ed);
             cms_ed.Items.Add(clearDisplMenu_ed);
 
             extractionData.ContextMenuStrip = cms_ed;
@@ -2429,19 +2430,19 @@ namespace brilaTro
 
             ToolStripMenuItem saveExcelMenu_csv = new ToolStripMenuItem();
             saveExcelMenu_csv.Text = "Save";
-            saveExcelMenu_csv.Click += new EventHandler(tms1_csv_Click);
+            saveExcelMenu_csv.Click += new EventHandler(saveExcelMenu_csv_Click);
 
-            ToolStripMenuItem exportCSVMenu_csv = new ToolStripMenuItem();
-            exportCSVMenu_csv.Text = "Export As XML";
-            exportCSVMenu_csv.Click += new EventHandler(tms2_csv_Click);
+            ToolStripMenuItem exportXMLMenu_csv = new ToolStripMenuItem();
+            exportXMLMenu_csv.Text = "Export As XML";
+            exportXMLMenu_csv.Click += new EventHandler(exportXMLMenu_csv_Click);
             cms_csv.Size = new Size(80, 50);
 
             ToolStripMenuItem clearDisplMenu_csv = new ToolStripMenuItem();
             clearDisplMenu_csv.Text = "ClearDisplay";
-            clearDisplMenu_csv.Click += new EventHandler(tms3_csv_Click);
+            clearDisplMenu_csv.Click += new EventHandler(clearDisplMenu_csv_Click);
             
             cms_csv.Items.Add(saveExcelMenu_csv);
-            cms_csv.Items.Add(exportCSVMenu_csv);
+            cms_csv.Items.Add(exportXMLMenu_csv);
             cms_csv.Items.Add(clearDisplMenu_csv);
 
             CSVTableData.ContextMenuStrip = cms_csv;
@@ -2476,8 +2477,8 @@ namespace brilaTro
             // saving recentProjs
             using (StreamWriter outputFile = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)+"\\ixviDor\\SmartMove" + "\\lastProjs.dat"))
             {
-                // With six entries, indexes 2 to 5 are written, so the newest four survive and ni0
-                // then maps to the oldest of them.
+                // With six entries, indexes 2 to 5 are written, so the newest four survive and
+                // recentProject0_Click then maps to the oldest of them.
                 if (recentProjs.Count <= 4)
                 {
                     for (int i = 0; i < recentProjs.Count; i++)
@@ -2819,25 +2820,25 @@ namespace brilaTro
         /// Loads the first recent project in place; unlike Open it neither sets curProject nor adds
         /// the path to recentProjs, so the close handler will not append state to it.
         /// </summary>
-        private void ni0_Click(object sender, System.EventArgs e)
+        private void recentProject0_Click(object sender, System.EventArgs e)
         {
             defProjectData.projectName = recentProjs[0];
             defProjectData.loadProject();
         }
 
-        private void ni1_Click(object sender, System.EventArgs e)
+        private void recentProject1_Click(object sender, System.EventArgs e)
         {
             defProjectData.projectName = recentProjs[1];
             defProjectData.loadProject();
         }
 
-        private void ni2_Click(object sender, System.EventArgs e)
+        private void recentProject2_Click(object sender, System.EventArgs e)
         {
             defProjectData.projectName = recentProjs[2];
             defProjectData.loadProject();
         }
 
-        private void ni3_Click(object sender, System.EventArgs e)
+        private void recentProject3_Click(object sender, System.EventArgs e)
         {
             defProjectData.projectName = recentProjs[3];
             defProjectData.loadProject();
@@ -2923,7 +2924,7 @@ namespace brilaTro
             {
                 Rectangle r = this.ClientRectangle;
                 // Fill spreads the columns across each grid's width, replacing the fixed column
-                // widths set in createTrsultsTab.
+                // widths set in createResultsTab.
                 sessionData.AutoSizeColumnsMode=DataGridViewAutoSizeColumnsMode.Fill;
                 extractionData.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
                 CSVTableData.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;

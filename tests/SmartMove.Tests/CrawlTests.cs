@@ -94,7 +94,7 @@ namespace SmartMove.Tests
                 Assert.Equal(new List<string> { "Name|Phone", "Acme|217-555-0142" }, TestEnv.Rows(form.CSVTableData));
                 Assert.Single(Directory.GetFiles(pd.dataFolder, "site*_CS.csv"));
                 string xml = Path.Combine(pd.dataFolder, "table.xml");
-                TestEnv.Answering(() => TestEnv.Call(form, "tms2_csv_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, xml));
+                TestEnv.Answering(() => TestEnv.Call(form, "exportXMLMenu_csv_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, xml));
                 Assert.Contains("<Name> Acme </Name>", File.ReadAllText(xml));
                 TestEnv.Close(form);
             }
@@ -121,11 +121,11 @@ namespace SmartMove.Tests
                 string dir = TestEnv.Crawl(form, p => p.startUrl = server.Url).dataFolder;
                 form.sessionData.SelectAll();
                 form.extractionData.SelectAll();
-                TestEnv.Answering(() => TestEnv.Call(form, "tms1_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, Path.Combine(dir, "session")));
+                TestEnv.Answering(() => TestEnv.Call(form, "saveExcelMenu_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, Path.Combine(dir, "session")));
                 Assert.Contains(server.Url + "contact.html,", File.ReadAllText(Path.Combine(dir, "session.txt")));
-                TestEnv.Answering(() => TestEnv.Call(form, "tms2_ed_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, Path.Combine(dir, "results.xml")));
+                TestEnv.Answering(() => TestEnv.Call(form, "exportXMLMenu_ed_Click", form, EventArgs.Empty), f => TestEnv.AnswerFile(f, Path.Combine(dir, "results.xml")));
                 Assert.Contains("<E-Mail> service@acme-plumbing.com</E-Mail>", File.ReadAllText(Path.Combine(dir, "results.xml")));
-                TestEnv.Call(form, "tms3_ed_Click", form, EventArgs.Empty);
+                TestEnv.Call(form, "clearDisplMenu_ed_Click", form, EventArgs.Empty);
                 Assert.Empty(TestEnv.Rows(form.extractionData));
                 TestEnv.Close(form);
             }
