@@ -58,7 +58,7 @@ namespace brilaTro
             Graphics g = e.Graphics;
             // The gradient runs across x 10 to 150, the same span as the panel below, so the panel
             // shades from dark blue at its left to blue at its right.
-            LinearGradientBrush linerGradientBrush = new LinearGradientBrush(
+            LinearGradientBrush linearGradientBrush = new LinearGradientBrush(
 
                 new Point(10, 0), new Point(150, 0),
                 Color.FromArgb(0, 0, 90),   //Opaque dark blue
@@ -68,27 +68,19 @@ namespace brilaTro
 
             Rectangle rectangle;
             rectangle = ClientRectangle;
-            int x, y;
+            int y;
             // The client area is smaller than the 400 by 250 window, so y is half the client
             // height, not 125.
-            x = (rectangle.Left + rectangle.Right) / 2;
             y = (rectangle.Top + rectangle.Bottom) / 2;
-            Rectangle rep;
-            rep = new Rectangle();
-            rep.Height = rectangle.Height / 2;
-            rep.Width = rectangle.Width / 2;
-            rep.X = rectangle.Width / 4;
-            rep.Y = rectangle.Height / 4;
 
 
             // The panel spans x 10 to 150 and y - 45 to y + 45, exactly the area the nine hexagons
             // fill.
             g.DrawRectangle(p,  10, y - 45, 140, 90);
-            g.FillRectangle(linerGradientBrush, 10, y - 45, 140, 90);
+            g.FillRectangle(linearGradientBrush, 10, y - 45, 140, 90);
 
 
             int rectmid = 0;
-            rectmid = 0;
             // Every hexagon uses the same six points, (r+10, y), (r+19, y-15), (r+34, y-15),
             // (r+45, y), (r+34, y+15), (r+19, y+15), so it is 35 wide and 30 tall; with rectmid r
             // = 0 it spans x 10 to 45. Gold lines use the 6-wide pen p1 along chosen edges.
@@ -192,7 +184,7 @@ namespace brilaTro
             // Each paint releases the GDI objects it made.
             fnt.Dispose();
             sb.Dispose();
-            linerGradientBrush.Dispose();
+            linearGradientBrush.Dispose();
             p.Dispose();
             p1.Dispose();
 
