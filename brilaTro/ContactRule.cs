@@ -3053,11 +3053,11 @@ namespace brilaTro
                 MatchCollection coll = rgx.Matches(input);
                 for (int j = 0; j < coll.Count; j++)
                 {
-                    GroupCollection gee = coll[j].Groups;
+                    GroupCollection groups = coll[j].Groups;
                     for (int i = 1; i < 3; i++)
                     {
-                        Group pen = gee[i];
-                        String st = pen.Value.Trim();
+                        Group group = groups[i];
+                        String st = group.Value.Trim();
                         if (i==1)
                         {
                             arr.Add(st);

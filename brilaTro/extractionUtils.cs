@@ -215,7 +215,7 @@ namespace brilaTro
 
         public static string getContactsFMTable(List<Token> toks, string filePath) {
             string ret = "";
-            string sofaFar = "";
+            string cellSoFar = "";
             bool rowFound = false;
             bool isContiguous = false;
             string associator = "^~^";
@@ -230,7 +230,7 @@ namespace brilaTro
 
                     if (cur.tokenType == TokenType.StartToken && toktex.Equals("table")) {
                         if (isContiguous)
-                            recValues.Add(Clean(sofaFar));//only if the cell we are leaving has some seriously meaningful info we add it up
+                            recValues.Add(Clean(cellSoFar));//only if the cell we are leaving has some seriously meaningful info we add it up
                         isContiguous = false;
                         continue;
                     }
@@ -238,32 +238,32 @@ namespace brilaTro
                         //nothing
                     }
                     else if (rowFound && cur.tokenType == TokenType.StartToken && (toktex.Equals("td") || toktex.Equals("th"))) {
-                        sofaFar = Clean(sofaFar);
+                        cellSoFar = Clean(cellSoFar);
                         //we are going on to new column...store this somewhere
-                        if (contactWords.contains(sofaFar)) {
-                            recValues.Add(sofaFar);
+                        if (contactWords.contains(cellSoFar)) {
+                            recValues.Add(cellSoFar);
                             isContiguous = true;
                         }
-                        sofaFar = "";
+                        cellSoFar = "";
                         continue;
                     }
                     else if (cur.tokenType == TokenType.TextToken)
-                        sofaFar += cur.tokenText;
+                        cellSoFar += cur.tokenText;
                     else if (cur.tokenType == TokenType.StartToken && (toktex.Equals("tr"))) {
-                        sofaFar = Clean(sofaFar);
+                        cellSoFar = Clean(cellSoFar);
                        
 
                         if (isContiguous)
-                            recValues.Add(sofaFar);
+                            recValues.Add(cellSoFar);
                         else {
-                            if (Departments.contains(sofaFar)) {
+                            if (Departments.contains(cellSoFar)) {
                                 recValues.Add("Department");
-                                recValues.Add(sofaFar);
+                                recValues.Add(cellSoFar);
                                 isContiguous = true;
                             }
                         }                        
                         rowFound = true;
-                        sofaFar = "";
+                        cellSoFar = "";
                     }
                 }
                 for (int i = 0; i < recValues.Count; i++) {                    
