@@ -522,18 +522,18 @@ namespace brilaTro
 						{
 							string tempLine = nn.ToLower();
 							char[] delimiter = new char[] { ' ' };
-							int indexxx = tempLine.IndexOf("resume of");
-							if (indexxx != -1)
+							int index = tempLine.IndexOf("resume of");
+							if (index != -1)
 							{
-								exName = nn.Substring(indexxx + 9, nn.Length - indexxx - 9);
+								exName = nn.Substring(index + 9, nn.Length - index - 9);
 								candName = exName.Trim();
 								this.count1++;
 								return true;
 							}
-							indexxx = tempLine.IndexOf("resume for");
-							if (indexxx != -1)
+							index = tempLine.IndexOf("resume for");
+							if (index != -1)
 							{
-								exName = nn.Substring(indexxx + 10, nn.Length - indexxx - 10);
+								exName = nn.Substring(index + 10, nn.Length - index - 10);
 								candName = exName.Trim();
 								this.count1++;
 								return true;
@@ -541,22 +541,22 @@ namespace brilaTro
 
 							// Splits the raw line, not the cleaned one. The last first name seen
 							// before a surname forms the pair.
-							String[] wordss = line.Split(delimiter);
+							String[] words = line.Split(delimiter);
 
 							String fullName = "";
 							bool found = false;
-							for (int i = 0; i < wordss.Length; i++)
+							for (int i = 0; i < words.Length; i++)
 							{
-								if (FirstNames.contains(wordss[i].ToLower()))
+								if (FirstNames.contains(words[i].ToLower()))
 								{
-									fullName = wordss[i];
+									fullName = words[i];
 									found = true;
 								}
-								else if (Surnames.contains(wordss[i].ToLower()))
+								else if (Surnames.contains(words[i].ToLower()))
 								{
 									if (!fullName.Equals(""))
 									{
-										exName = fullName + " " + wordss[i];
+										exName = fullName + " " + words[i];
 										return false;
 									}
 								}
@@ -579,14 +579,14 @@ namespace brilaTro
 				else
 				{
 					string tempLine = nn.ToLower();
-					int indexxx = tempLine.IndexOf("resume of");
-					if (indexxx != -1)
+					int index = tempLine.IndexOf("resume of");
+					if (index != -1)
 					{
-						exName = nn.Substring(indexxx + 9, nn.Length - indexxx - 9);
-						indexxx = exName.IndexOf("'s");
-						if (indexxx != -1)
+						exName = nn.Substring(index + 9, nn.Length - index - 9);
+						index = exName.IndexOf("'s");
+						if (index != -1)
 						{
-							exName = exName.Substring(0, indexxx);
+							exName = exName.Substring(0, index);
 							exName = exName.Trim();
 						}
 						return false;
@@ -606,8 +606,8 @@ namespace brilaTro
 							{
 								// IndexOf finds the first occurrence of the token in nn, which may
 								// lie before token i.
-								int indexx = (nn.IndexOf(tryTwo[i]));
-								exName = nn.Substring(0, indexx);
+								int tokenIndex = (nn.IndexOf(tryTwo[i]));
+								exName = nn.Substring(0, tokenIndex);
 								this.count2++;
 								candName = exName;
 							}
@@ -617,17 +617,17 @@ namespace brilaTro
 							//check for commas, exclude commas
 							if (i + 1 < tryTwo.Length && !RuleFeatures.wordInDictionary(tryTwo[i + 1], "Starter").Equals(""))
 							{
-								int indexx = (nn.IndexOf(tryTwo[i]));
-								exName = nn.Substring(0, indexx);
+								int tokenIndex = (nn.IndexOf(tryTwo[i]));
+								exName = nn.Substring(0, tokenIndex);
 								this.count2++;
 							}
 						}
 					}
 
-					int indexxxx = (tempLine.IndexOf("'s home page"));
-					if (indexxxx != -1)
+					int homePageIndex = (tempLine.IndexOf("'s home page"));
+					if (homePageIndex != -1)
 					{
-						exName = nn.Substring(0, indexxxx).Trim();
+						exName = nn.Substring(0, homePageIndex).Trim();
 					}
 				}
 			}
