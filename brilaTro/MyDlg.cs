@@ -1780,8 +1780,8 @@ namespace brilaTro
                 txtStartURL.Text = pd.startUrl;
                 // The casts assume the stored values lie within the spinners' 0 to 100 range.
                 // Values outside it make the assignment throw.
-                UpDownRetievalDepth.Value = (Decimal)pd.retreivalDepth;
-                UpDownradExactPages.Value = (Decimal)pd.exactNumPages;
+                UpDownRetievalDepth.Value = pd.retreivalDepth;
+                UpDownradExactPages.Value = pd.exactNumPages;
                 // Shows the site sub-tab, which is the one the OK handler reads for this source.
                 sourceTabControl.SelectedIndex = 1;
             }
@@ -1801,8 +1801,8 @@ namespace brilaTro
                 else chkInUrl1.Checked = false;
                 // The same ProjectData limit fields as the site source, loaded into the URL-list
                 // group's spinners.
-                UpDownRetievalDepth1.Value = (Decimal)pd.retreivalDepth;
-                UpDownradExactPages1.Value = (Decimal)pd.exactNumPages;
+                UpDownRetievalDepth1.Value = pd.retreivalDepth;
+                UpDownradExactPages1.Value = pd.exactNumPages;
                 sourceTabControl.SelectedIndex = 2;
             }
 
@@ -1835,8 +1835,8 @@ namespace brilaTro
 
             }
             else chkInUrlOff.Checked = false;
-            UpDownRetievalDepthOff.Value = (Decimal)pd.retreivalDepthOff;
-            UpDownradExactPagesOff.Value = (Decimal)pd.exactNumPagesOff;
+            UpDownRetievalDepthOff.Value = pd.retreivalDepthOff;
+            UpDownradExactPagesOff.Value = pd.exactNumPagesOff;
             //1.3 Combo type
             if (pd.crawlModeAuto)
             {
@@ -2046,8 +2046,8 @@ namespace brilaTro
             txtAvoidBinFile.Text = txt;
             // maxSleepTime is held in milliseconds and shown in seconds, so 30000 shows as 30. The
             // result must lie between 0 and 100.
-            UpDownMaxThreadTime.Value = (Decimal)(pd.maxSleepTime / 1000);
-            UpDownMaxSpiderTime.Value = (Decimal)(pd.maxCrawlTime);
+            UpDownMaxThreadTime.Value = pd.maxSleepTime / 1000;
+            UpDownMaxSpiderTime.Value = pd.maxCrawlTime;
             // The saved agent string is set as editable text, whether or not it matches one of the
             // listed agents.
             cmbAgent.Text = pd.actAsAgent;

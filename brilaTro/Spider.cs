@@ -2301,7 +2301,7 @@ namespace brilaTro
                     System.Collections.IEnumerator myEnumerator1 = nextQ.GetEnumerator();
                     while (myEnumerator1.MoveNext())
                     {
-                        fo.WriteLine("nextQ:" + (string)myEnumerator1.Current);
+                        fo.WriteLine("nextQ:" + myEnumerator1.Current);
                     }
                     
                 } //loop to go thru a given depth
@@ -2676,7 +2676,7 @@ namespace brilaTro
                     System.Collections.IEnumerator myEnumerator1 = nextQ.GetEnumerator();
                     while (myEnumerator1.MoveNext())
                     {
-                        fo.WriteLine("nextQ:" + (string)myEnumerator1.Current);
+                        fo.WriteLine("nextQ:" + myEnumerator1.Current);
                     }
                 } //loop to go thru a given depth
                 // After StopQ the resumed crawl ends with this depth too, saving nextQ with the
