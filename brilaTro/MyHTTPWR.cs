@@ -969,7 +969,7 @@ namespace brilaTro
 
 		internal void processWebPage()
 		{
-			System.Net.WebResponse wReponse = null;
+			System.Net.WebResponse wResponse = null;
 			try
 			{
 
@@ -1005,13 +1005,13 @@ namespace brilaTro
 				}
 
 				// Any network failure or error status throws here and skips all processing below.
-				wReponse = mySite.GetResponse();
-				Stream receiveStream = wReponse.GetResponseStream();
+				wResponse = mySite.GetResponse();
+				Stream receiveStream = wResponse.GetResponseStream();
 				StreamReader rdr = new StreamReader(receiveStream);
 				string tText = rdr.ReadToEnd();
 
 				List<string> lnks = null;
-				List<string> alctualLinks = null;
+				List<string> actualLinks = null;
 
 				// URLs ending in .txt are treated as robots files: no extraction or link
 				// gathering, only parsing inside the logger lock.
@@ -1077,17 +1077,17 @@ namespace brilaTro
 						this.slnks = htm.getSemLinks();
 						lnks = this.getContextFilteredLinks(this.slnks);
 
-						alctualLinks = this.getAbsoluteLinks(url, lnks);
+						actualLinks = this.getAbsoluteLinks(url, lnks);
 						string emails = this.getMailTos(this.slnks);
 						// Mail addresses follow the extraction result; when trans is still null
 						// the concatenation yields just the addresses.
 						this.trans = this.trans + emails;
-						for (int i = 0; i < alctualLinks.Count; i++)
+						for (int i = 0; i < actualLinks.Count; i++)
 						{
 							// With noOffsiteLinks set, only links on the page's own host are added.
-							if (noOffsiteLinks != true || getAuthority(alctualLinks[i]).Equals(getAuthority(url)))
+							if (noOffsiteLinks != true || getAuthority(actualLinks[i]).Equals(getAuthority(url)))
 							{
-								this.alinks.Add(alctualLinks[i]);
+								this.alinks.Add(actualLinks[i]);
 							}
 						}
 					}//if check follow index continue
@@ -1096,7 +1096,7 @@ namespace brilaTro
 				// The logger is shared between instances, so writes are serialised by locking it.
 				lock (this.logger)
 				{
-					WebHeaderCollection WHC = wReponse.Headers;
+					WebHeaderCollection WHC = wResponse.Headers;
 					// Null when the server sends no Content-Length header.
 					content_length = WHC["Content-Length"];
 
@@ -1119,7 +1119,7 @@ namespace brilaTro
 						{
 							// Index i matches in both lists because getAbsoluteLinks returns one
 							// entry per raw link.
-							logger.WriteLine("lnks =  " + lnks[i] + "    alnks =  " + alctualLinks[i]);
+							logger.WriteLine("lnks =  " + lnks[i] + "    alnks =  " + actualLinks[i]);
 						}
 					}
 				}
@@ -1127,7 +1127,7 @@ namespace brilaTro
 				// done marks completion on both paths; doneOK is set only here.
 				this.done = true;
 				this.doneOK = true;
-				wReponse.Close();
+				wResponse.Close();
 				rdr.Close();
 			}
 
@@ -1143,7 +1143,7 @@ namespace brilaTro
 			finally
 			{
 				// The response goes back to the connection pool on every path.
-				if (wReponse != null) wReponse.Close();
+				if (wResponse != null) wResponse.Close();
 			}
 
 		}
