@@ -970,10 +970,11 @@ namespace brilaTro
 		internal void processWebPage()
 		{
 			System.Net.WebResponse wResponse = null;
+			System.Net.WebRequest mySite = null;
 			try
 			{
 
-				System.Net.WebRequest mySite = WebRequest.Create(this.url);
+				mySite = WebRequest.Create(this.url);
 				// Ten-second limit for getting the response.
 				mySite.Timeout = 10000;
 
@@ -1138,6 +1139,9 @@ namespace brilaTro
 				this.errorMsg = e.Message;
 				Console.WriteLine("Process Web Page " + e.Message);
 				Console.WriteLine(e.StackTrace);
+				// A worker stopped by Thread.Abort ends here too; aborting its request frees the
+				// host's connection it holds or waits for, so later requests to that host get one.
+				if (mySite != null) mySite.Abort();
 				this.done = true;
 			}
 			finally

@@ -192,6 +192,29 @@ namespace SmartMove.Tests
         }
 
         [Fact]
+        public void StartAfterStopWhilePagesLoadFetchesTheSiteAgain()
+        {
+            Dictionary<string, string> offices = Enumerable.Range(1, 4).ToDictionary(i => "/" + i + "/", i => "<p>E-mail: office" + i + "@slow-site.com</p>");
+            offices["/"] = string.Concat(offices.Keys.Select(k => "<p><a href=\"" + k + "\">Contact office</a></p>"));
+            using (PageServer server = new PageServer(offices))
+            {
+                FormMain form = StartSlowCrawl(server);
+                TestEnv.Answering(() =>
+                {
+                    TestEnv.Pump(() => { lock (server.Hits) return server.Hits.Count(h => h.Length == 3) == 2; });
+                    TestEnv.Call(form, "buttonStop_Click", form, EventArgs.Empty);
+                    TestEnv.Pump(() => !form.spiderOn && !form._Spider.Busy);
+                }, f => f.Close());
+                TestEnv.Crawl(form, p => p.startUrl = server.Url);
+                List<string> session = TestEnv.Rows(form.sessionData);
+                Assert.Contains(session, r => r.StartsWith(server.Url + "|") && r.EndsWith("|OK"));
+                Assert.Contains(session, r => r.StartsWith(server.Url + "4/|") && r.EndsWith("|OK"));
+                Assert.Contains("E-Mail|office4@slow-site.com", TestEnv.Rows(form.extractionData));
+                TestEnv.Close(form);
+            }
+        }
+
+        [Fact]
         public void ClosingDuringCrawlWaitsForReady()
         {
             using (PageServer server = new PageServer(Chain))
